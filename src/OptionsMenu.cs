@@ -403,7 +403,7 @@ Application.unityVersion, Analytics.getInstance().getUserId() );
 				
 				// A drag starts only inside the plate band and clears the speed samples, so a new
 				// drag drops the old fling.
-				if( evt.m_event == eTouchEvent.TE_BEGAN &&
+				if( evt.m_event == eTouchEvent.TE_BEGIN &&
 					evt.m_pos.y >= m_PlateTop && evt.m_pos.y <= m_PlateBottom )
 				{
 					m_StartDragY = ( int )evt.m_pos.y;
