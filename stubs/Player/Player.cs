@@ -242,9 +242,13 @@ public class Player
         }
     }
 
-    private static bool InView(Vector3 pos)
+    /// <summary>
+    /// A text hangs down from its position, so one that starts above the view may still show.
+    /// </summary>
+    private static bool InView(Vector3 pos, bool bHangsDown)
     {
-        return pos.x >= 0 && pos.x <= GameMaster.s_Instance.GetViewWidth() && pos.y >= 0 && pos.y <= GameMaster.s_Instance.GetViewHeight();
+        int height = GameMaster.s_Instance.GetViewHeight();
+        return pos.x >= 0 && pos.x <= GameMaster.s_Instance.GetViewWidth() && pos.y >= (bHangsDown ? -height : 0) && pos.y <= height;
     }
 
     private static string Name(MenuPage page)
@@ -271,7 +275,7 @@ public class Player
         {
             Vector3 pos = text.transform.GetRootPosition();
             // Button labels are listed with their buttons.
-            if (text.enabled && text.text != "" && text.name != "Label" && text.name != "Shadow" && InView(pos))
+            if (text.enabled && text.text != "" && text.name != "Label" && text.name != "Shadow" && InView(pos, true))
             {
                 sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "text ({0:F0},{1:F0}) {2}", pos.x, pos.y, Quote(text.text)));
             }
@@ -286,7 +290,7 @@ public class Player
             foreach (MenuButtonItem item in page.GetItems())
             {
                 Vector3 pos = item.GetGameObject().transform.GetRootPosition();
-                if (item.GetGameObject().activeInHierarchy && InView(pos))
+                if (item.GetGameObject().activeInHierarchy && InView(pos, false))
                 {
                     sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "button {0} ({1:F0},{2:F0}) {3}{4}{5}", item.GetId(), pos.x, pos.y, Quote(item.GetText()),
                         item.isDisabled() ? " disabled" : "", item.isSelected() ? " selected" : ""));
