@@ -20,7 +20,7 @@ public class LabFront : MenuPage
     public override bool OnInit()
     {
         CreatePlate("LabFront", GameMaster.ORDER_IN_LAYER_BACK);
-        CreateText("Title", GameMaster.s_Instance.m_BigSimFont, 40, s_White, GameMaster.s_Instance.GetViewWidth() >> 1, 120, "SIMULATOR LAB");
+        CreateText("Title", m_Plate.transform, GameMaster.s_Instance.m_BigSimFont, 40, s_White, GameMaster.s_Instance.GetViewWidth() >> 1, 120, "SIMULATOR LAB");
         m_Plate.SetActive(false);
         return true;
     }

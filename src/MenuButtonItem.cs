@@ -51,25 +51,6 @@ public class MenuButtonItem
         return (m_Label != null) ? m_Label.GetComponent<Text>().text : "";
     }
 
-    private GameObject CreateText(string name, int sortingOrder)
-    {
-        GameObject text = new GameObject(name);
-        text.AddComponent<Canvas>();
-        text.GetComponent<Canvas>().overrideSorting = true;
-        text.GetComponent<Canvas>().sortingOrder = sortingOrder;
-        text.AddComponent<Text>();
-        text.GetComponent<Text>().horizontalOverflow = HorizontalWrapMode.Overflow;
-        text.GetComponent<Text>().verticalOverflow = VerticalWrapMode.Overflow;
-        text.GetComponent<Text>().alignment = TextAnchor.UpperCenter;
-        Vector3 v = text.GetComponent<Text>().rectTransform.pivot;
-        v.y = 1.0f;
-        text.GetComponent<Text>().rectTransform.pivot = v;
-        text.transform.SetParent(m_Button.transform, false);
-        // A y scale of -1 keeps the text upright under the flipped sprites.
-        text.transform.localScale = new Vector3(1.0f, -1.0f, 1.0f);
-        return text;
-    }
-
     /// <summary>
     /// The label's top edge sits inset units below the top of the button.
     /// </summary>
@@ -77,11 +58,10 @@ public class MenuButtonItem
     {
         if (m_Label == null)
         {
-            m_Label = CreateText("Label", m_Data.m_SortingOrder + 2);
+            m_Label = MenuPage.CreateText("Label", m_Button.transform, font, 28, colour, 0.0f, 0.0f, text, m_Data.m_SortingOrder + 2);
         }
         m_TextInset = inset;
         m_Label.GetComponent<Text>().font = font;
-        m_Label.GetComponent<Text>().fontSize = 28;
         m_Label.GetComponent<Text>().color = colour;
         m_Label.GetComponent<Text>().text = text;
         m_Label.transform.localPosition = new Vector3(0.0f, -m_Data.m_Height * 0.5f + inset, 0.0f);
@@ -94,7 +74,7 @@ public class MenuButtonItem
         m_ShadowColour = colour;
         if (m_Shadow == null)
         {
-            m_Shadow = CreateText("Shadow", m_Data.m_SortingOrder + 1);
+            m_Shadow = MenuPage.CreateText("Shadow", m_Button.transform, null, 28, colour, 0.0f, 0.0f, "", m_Data.m_SortingOrder + 1);
         }
         UpdateShadow();
     }

@@ -68,11 +68,18 @@ public class MenuPage
     }
 
     /// <summary>
-    /// A text on the plate whose top edge is at x, y, kept upright under the flipped sprites.
+    /// A text under parent whose top edge is at x, y, kept upright under the flipped sprites. A
+    /// sorting order above 0 gives it a canvas of its own sorted there.
     /// </summary>
-    protected GameObject CreateText(string name, Font font, int fontSize, Color colour, int x, int y, string text)
+    public static GameObject CreateText(string name, Transform parent, Font font, int fontSize, Color colour, float x, float y, string text, int sortingOrder = 0)
     {
         GameObject obj = new GameObject(name);
+        if (sortingOrder > 0)
+        {
+            obj.AddComponent<Canvas>();
+            obj.GetComponent<Canvas>().overrideSorting = true;
+            obj.GetComponent<Canvas>().sortingOrder = sortingOrder;
+        }
         obj.AddComponent<Text>();
         obj.GetComponent<Text>().font = font;
         obj.GetComponent<Text>().fontSize = fontSize;
@@ -84,7 +91,7 @@ public class MenuPage
         Vector3 v = obj.GetComponent<Text>().rectTransform.pivot;
         v.y = 1.0f;
         obj.GetComponent<Text>().rectTransform.pivot = v;
-        obj.transform.SetParent(m_Plate.transform, false);
+        obj.transform.SetParent(parent, false);
         obj.transform.localPosition = new Vector3(x, y, 0.0f);
         obj.transform.localScale = new Vector3(1.0f, -1.0f, 1.0f);
         return obj;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// The scene objects of one log book row under its parent plate: up to four item layers, a NEW
@@ -35,20 +34,7 @@ public class RenderEntry
 
         m_Divider = NewSprite("Divider", hDivider, sortingOrder + 1);
 
-        m_Description = new GameObject("Description");
-        m_Description.AddComponent<Canvas>();
-        m_Description.GetComponent<Canvas>().overrideSorting = true;
-        m_Description.GetComponent<Canvas>().sortingOrder = sortingOrder + 7;
-        m_Description.AddComponent<Text>();
-        m_Description.GetComponent<Text>().font = font;
-        m_Description.GetComponent<Text>().fontSize = 28;
-        m_Description.GetComponent<Text>().horizontalOverflow = HorizontalWrapMode.Overflow;
-        m_Description.GetComponent<Text>().alignment = TextAnchor.UpperCenter;
-        Vector3 v = m_Description.GetComponent<Text>().rectTransform.pivot;
-        v.y = 1.0f;
-        m_Description.GetComponent<Text>().rectTransform.pivot = v;
-        m_Description.transform.SetParent(m_Plate.transform, false);
-        m_Description.transform.localScale = new Vector3(1.0f, -1.0f, 1.0f);
+        m_Description = MenuPage.CreateText("Description", m_Plate.transform, font, 28, MenuPage.s_White, 0.0f, 0.0f, "", sortingOrder + 7);
 
         m_Plate.SetActive(false);
     }

@@ -44,10 +44,10 @@ public class SimAchievements : MenuPage
         m_FadePlate.GetComponent<SpriteRenderer>().color = s_BlackHalfOpaque;
 
         CreatePlate("SimAchievements", 4390);
-        CreateText("Title", GameMaster.s_Instance.m_BigSimFont, 40, s_White, iX, 26, "ACHIEVEMENTS");
+        CreateText("Title", m_Plate.transform, GameMaster.s_Instance.m_BigSimFont, 40, s_White, iX, 26, "ACHIEVEMENTS");
         for (int i = 0; i < s_aszNames.Length; i++)
         {
-            m_aTexts[i] = CreateText("Achievement", GameMaster.s_Instance.m_SmallSimFont, 28, s_White, iX, 200 + i * 120, "");
+            m_aTexts[i] = CreateText("Achievement", m_Plate.transform, GameMaster.s_Instance.m_SmallSimFont, 28, s_White, iX, 200 + i * 120, "");
             UpdateText(i);
         }
 

@@ -30,8 +30,8 @@ public class SimResults : MenuPage
         int iX = GameMaster.s_Instance.GetViewWidth() >> 1;
         int iY = GameMaster.s_Instance.GetViewHeight() >> 1;
         CreatePlate("SimResults", GameMaster.ORDER_IN_LAYER_BACK);
-        CreateText("Title", GameMaster.s_Instance.m_BigSimFont, 40, s_White, iX, 120, "RESULTS");
-        m_Day = CreateText("Day", GameMaster.s_Instance.m_SmallSimFont, 32, s_White, iX, iY - 80, "");
+        CreateText("Title", m_Plate.transform, GameMaster.s_Instance.m_BigSimFont, 40, s_White, iX, 120, "RESULTS");
+        m_Day = CreateText("Day", m_Plate.transform, GameMaster.s_Instance.m_SmallSimFont, 32, s_White, iX, iY - 80, "");
 
         MenuItemBaseData data = new MenuItemBaseData((int)eItemID.IID_CONTINUE, GameMaster.s_Instance.m_aGenBoxes[9], s_White, false, iX, iY + 200, 0, 0, 0, GameMaster.ORDER_IN_LAYER_BACK + 50);
         MenuButtonItem continueButton = AddMenuItem(new MenuButtonItem(), data);
