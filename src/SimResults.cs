@@ -48,6 +48,15 @@ public class SimResults : MenuPage
         base.OnPageEnter(pParent);
     }
 
+    /// <summary>
+    /// As a base page it ticks the wallet, which finishes the flash challenge's award here.
+    /// </summary>
+    public override void OnTick(float fTimeStep)
+    {
+        GameMaster.s_Instance.GetWallet().Tick(fTimeStep);
+        base.OnTick(fTimeStep);
+    }
+
     public override void OnTouchEnd(int buttonID)
     {
         if (buttonID == (int)eItemID.IID_CONTINUE)
