@@ -10,33 +10,12 @@ public class BuyBucksTests
 {
     private const string GAME_ZONE = "YOUR_ADCOLONY_ZONE_ID";
 
-    private static byte[] SavedGame()
-    {
-        string path = Path.Combine(TestGame.s_DataPath, "Game.Sav");
-        return File.Exists(path) ? File.ReadAllBytes(path) : null;
-    }
-
-    private static int Bucks()
-    {
-        return GameMaster.s_Instance.GetWallet().GetBucks();
-    }
-
     private static Player Open()
     {
         Player player = TestGame.Reset();
         player.Command("open buybucks");
         Assert.Same(BuyBucksMenu.s_Instance, TestGame.Manager().GetTutorialPage());
         return player;
-    }
-
-    // One touch phase at x, y of the view, with its frame.
-    private static void Touch(Player player, float x, float y, TouchPhase phase)
-    {
-        UnityEngine.Touch touch = new UnityEngine.Touch();
-        touch.position = new Vector2(x * Screen.width / 640.0f, Screen.height - y * Screen.height / 1136.0f);
-        touch.phase = phase;
-        Input.s_lTouches.Add(touch);
-        player.Frame();
     }
 
     [Fact]
@@ -81,22 +60,22 @@ public class BuyBucksTests
     public void Pack_UnpaidAddsNothingPaidAddsItsBucksAndSaves()
     {
         Player player = Open();
-        int before = Bucks();
+        int before = TestGame.Bucks();
 
         // The store answers on the frame after the tap: until then the packs are disabled.
-        Touch(player, 320, 480, TouchPhase.Began);
-        Touch(player, 320, 480, TouchPhase.Ended);
+        player.Touch(320, 480, TouchPhase.Began);
+        player.Touch(320, 480, TouchPhase.Ended);
         string busy = player.Screen();
         Assert.Contains("\"$0.99\" disabled", busy);
         Assert.Contains("\"$2.99\" disabled", busy);
         Assert.DoesNotContain("\"FREE!\" disabled", busy);
 
         player.Frames(Player.SETTLE_FRAMES);
-        Assert.Equal(before, Bucks());
+        Assert.Equal(before, TestGame.Bucks());
         Assert.DoesNotContain("disabled", player.Screen());
         Assert.Same(BuyBucksMenu.s_Instance, TestGame.Manager().GetTutorialPage());
 
-        byte[] saved = SavedGame();
+        byte[] saved = TestGame.SavedGame();
         StandInStore.s_bPays = true;
         try
         {
@@ -106,15 +85,15 @@ public class BuyBucksTests
         {
             StandInStore.s_bPays = false;
         }
-        Assert.Equal(before + Purchaser.s_aProducts[1].m_Bucks, Bucks());
-        Assert.NotEqual(saved, SavedGame());
+        Assert.Equal(before + Purchaser.s_aProducts[1].m_Bucks, TestGame.Bucks());
+        Assert.NotEqual(saved, TestGame.SavedGame());
     }
 
     [Fact]
     public void FreeButton_DisabledWithoutAVideoAndPlaysNothing()
     {
         Player player = Open();
-        int before = Bucks();
+        int before = TestGame.Bucks();
         try
         {
             AdColony.Configure("version:1.0,store:google", "YOUR_ADCOLONY_APP_ID", "another-zone");
@@ -124,7 +103,7 @@ public class BuyBucksTests
             player.Tap(320, 250);
             BuyBucksMenu.s_Instance.PlayV4VCAd(GAME_ZONE, true, false);
             Assert.True(GameMaster.s_Instance.GetMusic().isPlaying);
-            Assert.Equal(before, Bucks());
+            Assert.Equal(before, TestGame.Bucks());
             Assert.Same(BuyBucksMenu.s_Instance, TestGame.Manager().GetTutorialPage());
         }
         finally
@@ -139,8 +118,8 @@ public class BuyBucksTests
     public void FreeButton_PlaysTheAdAndPaysItsRewardWithTheMusicPaused()
     {
         Player player = Open();
-        int before = Bucks();
-        byte[] saved = SavedGame();
+        int before = TestGame.Bucks();
+        byte[] saved = TestGame.SavedGame();
         bool bMusicDuringAd = true;
         AdColony.V4VCResultDelegate gameResult = AdColony.OnV4VCResult;
         AdColony.OnV4VCResult = delegate (bool success, string name, int amount)
@@ -160,8 +139,8 @@ public class BuyBucksTests
         int after = before + AdColony.s_CurrencyAmount;
         Assert.False(bMusicDuringAd);
         Assert.True(GameMaster.s_Instance.GetMusic().isPlaying);
-        Assert.Equal(after, Bucks());
-        Assert.NotEqual(saved, SavedGame());
+        Assert.Equal(after, TestGame.Bucks());
+        Assert.NotEqual(saved, TestGame.SavedGame());
         Assert.Null(TestGame.Manager().GetTutorialPage());
 
         // A third of a second into the one-second count, with bills flying to the wallet.

@@ -6,18 +6,6 @@ using Xunit;
 
 public class ShareTests
 {
-    private static byte[] SavedGame()
-    {
-        string path = Path.Combine(TestGame.s_DataPath, "Game.Sav");
-        return File.Exists(path) ? File.ReadAllBytes(path) : null;
-    }
-
-    private static int Bucks()
-    {
-        return GameMaster.s_Instance.GetWallet().GetBucks();
-    }
-
-    // Logged out, nothing shared yet, the page open.
     private static Player Open()
     {
         Player player = TestGame.Reset();
@@ -27,15 +15,6 @@ public class ShareTests
         player.Command("open share");
         Assert.Same(ShareMenu.s_Instance, TestGame.Manager().GetOverlayPage());
         return player;
-    }
-
-    private static void Touch(Player player, float x, float y, TouchPhase phase)
-    {
-        UnityEngine.Touch touch = new UnityEngine.Touch();
-        touch.position = new Vector2(x * Screen.width / 640.0f, Screen.height - y * Screen.height / 1136.0f);
-        touch.phase = phase;
-        Input.s_lTouches.Add(touch);
-        player.Frame();
     }
 
     private static void AssertPopupButtons(string screen, bool bBagShareDisabled)
@@ -73,16 +52,16 @@ public class ShareTests
     {
         Player player = Open();
         player.Command("report Scanned 12 bags\\ntoday");
-        int before = Bucks();
-        byte[] saved = SavedGame();
+        int before = TestGame.Bucks();
+        byte[] saved = TestGame.SavedGame();
 
         player.Tap(320, 398);
         Assert.True(FB.IsLoggedIn);
         SharedLink share = Assert.Single(FB.s_lShares);
         Assert.Equal("Scanned 12 bags\ntoday", share.m_szDescription);
         Assert.Equal("https://www.baggage-check.example/", share.m_Link.ToString());
-        Assert.Equal(before + 1000, Bucks());
-        Assert.NotEqual(saved, SavedGame());
+        Assert.Equal(before + 1000, TestGame.Bucks());
+        Assert.NotEqual(saved, TestGame.SavedGame());
         Assert.Contains("button 1 (320,398) \"\" disabled", player.Screen());
 
         // Still shared on the next opening; a new report (flag cleared) shares again, logged in.
@@ -94,7 +73,7 @@ public class ShareTests
         player.Command("open share");
         player.Tap(320, 398);
         Assert.Equal(2, FB.s_lShares.Count);
-        Assert.Equal(before + 2000, Bucks());
+        Assert.Equal(before + 2000, TestGame.Bucks());
     }
 
     [Fact]
@@ -135,12 +114,12 @@ public class ShareTests
     {
         Player player = Open();
         player.Tap(320, 758);
-        int before = Bucks();
-        byte[] saved = SavedGame();
+        int before = TestGame.Bucks();
+        byte[] saved = TestGame.SavedGame();
 
         // The capture ends the frame of the tap, after the upload buttons went.
-        Touch(player, 170, 1072, TouchPhase.Began);
-        Touch(player, 170, 1072, TouchPhase.Ended);
+        player.Touch(170, 1072, TouchPhase.Began);
+        player.Touch(170, 1072, TouchPhase.Ended);
         Assert.True(GameMaster.s_Instance.ScreenShotTaken());
         Assert.Empty(FB.s_lUploads);
         string captured = player.Screen();
@@ -155,8 +134,8 @@ public class ShareTests
         Assert.Equal("me/photos", upload.m_szQuery);
         Assert.Equal(GameMaster.s_Instance.GetScreenShot(), upload.m_aPng);
         Assert.Equal(new byte[] { 137, 80, 78, 71 }, upload.m_aPng[0..4]);
-        Assert.Equal(before + 1000, Bucks());
-        Assert.NotEqual(saved, SavedGame());
+        Assert.Equal(before + 1000, TestGame.Bucks());
+        Assert.NotEqual(saved, TestGame.SavedGame());
         AssertPopupButtons(player.Screen(), true);
     }
 
@@ -165,16 +144,16 @@ public class ShareTests
     {
         Player player = Open();
         player.Tap(320, 758);
-        int before = Bucks();
-        Touch(player, 170, 1072, TouchPhase.Began);
-        Touch(player, 170, 1072, TouchPhase.Ended);
+        int before = TestGame.Bucks();
+        player.Touch(170, 1072, TouchPhase.Began);
+        player.Touch(170, 1072, TouchPhase.Ended);
 
         // An empty capture: the Facebook stand-in then fails the upload.
         typeof(GameMaster).GetField("m_aScreenShot", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(GameMaster.s_Instance, new byte[0]);
         player.Frame();
 
         Assert.Empty(FB.s_lUploads);
-        Assert.Equal(before, Bucks());
+        Assert.Equal(before, TestGame.Bucks());
         AssertPopupButtons(player.Screen(), false);
     }
 }

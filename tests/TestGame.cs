@@ -44,6 +44,17 @@ public static class TestGame
         return player;
     }
 
+    public static int Bucks()
+    {
+        return GameMaster.s_Instance.GetWallet().GetBucks();
+    }
+
+    public static byte[] SavedGame()
+    {
+        string path = Path.Combine(s_DataPath, GameSave.FILE_NAME);
+        return File.Exists(path) ? File.ReadAllBytes(path) : null;
+    }
+
     public static MenuManager Manager()
     {
         return GameMaster.s_Instance.GetMenuManager();

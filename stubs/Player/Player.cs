@@ -71,9 +71,9 @@ public class Player
     }
 
     /// <summary>
-    /// A touch at x, y of the view (y down), given to Input in screen pixels (y up).
+    /// One frame with a touch at x, y of the view (y down), given to Input in screen pixels (y up).
     /// </summary>
-    private void Touch(float x, float y, TouchPhase phase)
+    public void Touch(float x, float y, TouchPhase phase)
     {
         UnityEngine.Touch touch = new UnityEngine.Touch();
         touch.position = new Vector2(x * UnityEngine.Screen.width / GameMaster.s_Instance.GetViewWidth(), UnityEngine.Screen.height - y * UnityEngine.Screen.height / GameMaster.s_Instance.GetViewHeight());
