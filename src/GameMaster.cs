@@ -100,7 +100,6 @@ public class GameMaster : MonoBehaviour
             m_ahSounds[i] = Resources.Load("Sounds/" + s_aszSounds[i], typeof(AudioClip)) as AudioClip;
         }
         m_Music = gameObject.AddComponent<AudioSource>();
-        m_Music.loop = true;
         m_SoundFx = gameObject.AddComponent<AudioSource>();
 
         m_Scanner = new Scanner();

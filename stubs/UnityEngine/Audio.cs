@@ -17,7 +17,6 @@ namespace UnityEngine
         private bool m_bPlaying;
 
         public AudioClip clip;
-        public bool loop;
         public List<AudioClip> m_lPlayedOneShots = new List<AudioClip>();
 
         public bool isPlaying

@@ -79,11 +79,6 @@ namespace UnityEngine
             return null;
         }
 
-        public List<Component> GetComponents()
-        {
-            return m_lComponents;
-        }
-
         internal void RemoveComponent(Component c)
         {
             if (c != transform)

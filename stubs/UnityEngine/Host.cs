@@ -48,14 +48,12 @@ namespace UnityEngine
     {
         Began,
         Moved,
-        Stationary,
         Ended,
         Canceled
     }
 
     public struct Touch
     {
-        public int fingerId;
         /// <summary>
         /// In screen pixels, y up.
         /// </summary>
