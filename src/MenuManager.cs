@@ -126,7 +126,7 @@ public class MenuManager
             current.OnExit(0);
         }
         m_lTransitions.RemoveAll(t => t.m_Page == page);
-        page.OnPageEnter(m_Page);
+        page.OnPageEnter(current);
         page.SetWipeIn(1.0f);
         page.SetFade(0.0f);
         sTransition tr = new sTransition();

@@ -191,6 +191,7 @@ public class SimulatorTests
 
             player.Tap(592, 50);
             Assert.Null(TestGame.Manager().GetOverlayPage());
+            Assert.Equal(1.0f, Time.timeScale);
             for (int i = 0; i < book.GetNumEntries(); i++)
             {
                 Assert.False(book.GetEntry(i).m_bIsNew);
