@@ -25,7 +25,7 @@ public class SimulatorTests
         GameMaster gm = GameMaster.s_Instance;
         int n = SimFlashChallenge.s_Instance.GetNumProcessedItems();
         bool bUp = SimFlashChallenge.s_Instance.GetProcessedItem(n).m_bIllegal == bRight;
-        float distance = aChecked[bUp ? 1 : 0] ? 378 : 150;
+        float distance = aChecked[bUp ? 1 : 0] ? 378 : 100;
         player.Drag(320, 528, 320, bUp ? 528 - distance : 528 + distance);
         if (!aChecked[bUp ? 1 : 0])
         {

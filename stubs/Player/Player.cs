@@ -14,7 +14,7 @@ public class Player
 {
     public const int FRAMES_PER_SECOND = 60;
     // Frames run after an input so that transitions and throws settle.
-    public const int SETTLE_FRAMES = 20;
+    public const int SETTLE_FRAMES = 30;
     private const int DRAG_STEPS = 10;
 
     private TextWriter m_Out;
@@ -262,8 +262,8 @@ public class Player
     }
 
     /// <summary>
-    /// What is drawn: the pages, each shown text and button with its view position, the wallet,
-    /// the music and sound, the shares and the particles.
+    /// What is drawn: the pages, each shown text, button, X-ray item layer and NEW badge with its
+    /// view position, the wallet, the music and sound, the shares and the particles.
     /// </summary>
     public string Screen()
     {
@@ -295,6 +295,26 @@ public class Player
                     sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "button {0} ({1:F0},{2:F0}) {3}{4}{5}", item.GetId(), pos.x, pos.y, Quote(item.GetText()),
                         item.isDisabled() ? " disabled" : "", item.isSelected() ? " selected" : ""));
                 }
+            }
+        }
+        // X-ray item layers are the item tables' sprites, named by item; NEW badges by their object.
+        HashSet<Sprite> itemLayers = new HashSet<Sprite>();
+        for (int id = 1; BaggageItem.GetOkItemDef(id) != null; id++)
+        {
+            itemLayers.UnionWith(BaggageItem.GetOkItemDef(id).m_ahBoxes);
+        }
+        for (int id = 1; BaggageItem.GetIllegalItemDef(id) != null; id++)
+        {
+            itemLayers.UnionWith(BaggageItem.GetIllegalItemDef(id).m_ahBoxes);
+        }
+        itemLayers.Remove(null);
+        foreach (SpriteRenderer sprite in UnityEngine.Object.FindObjectsOfType<SpriteRenderer>())
+        {
+            Vector3 pos = sprite.transform.GetRootPosition();
+            string name = itemLayers.Contains(sprite.sprite) ? sprite.sprite.name : sprite.gameObject.name;
+            if (sprite.enabled && sprite.sprite != null && (itemLayers.Contains(sprite.sprite) || name.StartsWith("New") && name.EndsWith("Badge")) && InView(pos, false))
+            {
+                sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "sprite ({0:F0},{1:F0}) {2}", pos.x, pos.y, name));
             }
         }
         sb.AppendLine("wallet: " + gm.GetWallet().GetBucks().ToString("N0", CultureInfo.InvariantCulture));
