@@ -311,8 +311,9 @@ public class Player
         foreach (SpriteRenderer sprite in UnityEngine.Object.FindObjectsOfType<SpriteRenderer>())
         {
             Vector3 pos = sprite.transform.GetRootPosition();
-            string name = itemLayers.Contains(sprite.sprite) ? sprite.sprite.name : sprite.gameObject.name;
-            if (sprite.enabled && sprite.sprite != null && (itemLayers.Contains(sprite.sprite) || name.StartsWith("New") && name.EndsWith("Badge")) && InView(pos, false))
+            bool bItemLayer = itemLayers.Contains(sprite.sprite);
+            string name = bItemLayer ? sprite.sprite.name : sprite.gameObject.name;
+            if (sprite.enabled && sprite.sprite != null && (bItemLayer || name.StartsWith("New") && name.EndsWith("Badge")) && InView(pos, false))
             {
                 sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "sprite ({0:F0},{1:F0}) {2}", pos.x, pos.y, name));
             }
