@@ -47,9 +47,9 @@ public class IFFReader
 		int pos;
 		pos = m_iCursor;
 		pstrDest = string.Empty;
-		// Stops at the first byte below 32 or after maxChars bytes. The cursor is never advanced,
-		// so repeated calls read the same text.
-		while(m_Buffer[pos] >= 32 && (--maxChars >= 0))
+		// Stops at the end of the data, the first byte below 32 or after maxChars bytes. The cursor
+		// is never advanced, so repeated calls read the same text.
+		while(pos < m_FileSize && m_Buffer[pos] >= 32 && (--maxChars >= 0))
 		{
 			pstrDest += (char)m_Buffer[pos];
 			pos++;
@@ -92,9 +92,8 @@ public class IFFReader
 	}
 
 	/// <summary>
-	/// Scans chunk headers from offset 0 and restores the caller's cursor afterwards. There is no
-	/// end-of-buffer test, so a tag that is absent runs off the buffer and throws instead of
-	/// returning false.
+	/// Scans chunk headers from offset 0 to the end of the data and restores the caller's cursor
+	/// afterwards; false when the tag is absent.
 	/// </summary>
 	public bool FindU32(uint chunkID, out uint rValue)
 	{
@@ -102,7 +101,7 @@ public class IFFReader
 		int iStart = m_iCursor;
 		m_iCursor = 0;
 		rValue = 0;
-		while(!bfound)
+		while(!bfound && (m_iCursor < m_FileSize))
 		{
 			uint chunkId,chunkSize;
 			this.GetChunkHeader(out chunkId,out chunkSize);
@@ -115,8 +114,9 @@ public class IFFReader
 			}
 			else
 			{
-				// The skip uses the raw size with no odd-byte padding, unlike ParseFile.
+				// Skips the chunk and its odd-byte padding, as ParseFile does.
 				m_iCursor += (int)chunkSize;
+				m_iCursor += (m_iCursor & 1);
 			}
 		}
 		m_iCursor = iStart;
@@ -129,7 +129,7 @@ public class IFFReader
 		int iStart = m_iCursor;
 		m_iCursor = 0;
 		rValue = 0;
-		while(!bfound)
+		while(!bfound && (m_iCursor < m_FileSize))
 		{
 			uint chunkId,chunkSize;
 			this.GetChunkHeader(out chunkId,out chunkSize);
@@ -143,6 +143,7 @@ public class IFFReader
 			else
 			{
 				m_iCursor += (int)chunkSize;
+				m_iCursor += (m_iCursor & 1);
 			}
 		}
 		m_iCursor = iStart;

@@ -148,10 +148,10 @@ public class IFFWriter
             m_aChunkStack.RemoveAt(m_aChunkStack.Count-1);
 
             // Rounds up to a multiple of 4. For example, position 13 becomes 16, and a start of 8
-            // gives size 8. The padding bytes are not written; the seek past the end leaves a gap,
-            // and m_nFileLength is not raised, so a final padded chunk may leave the file shorter
-            // than its declared size.
+            // gives size 8. The padding is written as zero bytes, so the file holds the whole
+            // declared size.
             int nFilePosition = (GetPosition()+3)&(~3);
+            while (GetPosition() < nFilePosition) { this.WriteU8(0); }
             int nChunkSize = (nFilePosition - chunkInfo.startOffset);
 
             // The size field sits in the 4 bytes just before startOffset.

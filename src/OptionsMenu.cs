@@ -80,6 +80,7 @@ public class OptionsMenu : MenuPage
 		// -500 to 0.
 		m_MaxScroll = -500;
 		m_ScrollTop = 0;
+		m_ScrollSpeed = 0;
 		// updates the text
 		m_Message.GetComponent< Text >().text = string.Format( "\nAIRPORT SCANNER\n{0} ({1})\n\nCopyright 2012 - 2016\nCyvinia Company LLC\n\nProducer/Concept\nRobin Vale\n\nGame Design/Art/Audio\nChris Mercer\n\nProgramming\nMorgan Fisk\n\nMusic\nDana Mercer\n\nSpecial Thanks to:\nCasey Lund\n\nhttps://www.airportscanner.example/terms-and-privacy/\n\nThis program was created using Unity {2}. Portions of this program: Copyright 2005-2016 Unity Technologies.\n\n\nUID: {3}",
 GameMaster.s_szAppVersion,

@@ -247,6 +247,8 @@ public class SimFlashChallenge : MenuPage {
                 m_apAvailableLegalItems[m_nAvailableLegalItems++] = pEntry;
             }
         }
+        // The integer Range excludes its upper bound, so the probability is 25, 50 or 75.
+        m_IllegalItemProbability = Random.Range(1, 4) * 25;
         m_pCurrentItem = (Random.Range(0, 100) <= m_IllegalItemProbability) ? m_apAvailableIllegalItems[Random.Range(0, m_nAvailableIllegalItems)] : m_apAvailableLegalItems[Random.Range(0, m_nAvailableLegalItems)];
 
         m_nItemsProcessed = 0;
@@ -283,9 +285,6 @@ public class SimFlashChallenge : MenuPage {
         // Each run lasts 20 seconds of game time.
         m_fGameTime = 20.0f;
         m_fTimer = m_fGameTime;
-
-        // The integer Range excludes its upper bound, so the probability is 25, 50 or 75.
-        m_IllegalItemProbability = Random.Range(1, 4) * 25;
 
         pMaster.GetWallet().Hide();
 
@@ -684,8 +683,8 @@ public class SimFlashChallenge : MenuPage {
 
                         // When time runs out the game ends only if no item is held or in flight. A
                         // dragged or thrown item is scored first, and the game then ends at the
-                        // following MOVE_IN.
-                        if (m_eItemState == eItemState.MOVE_IN || m_eItemState == eItemState.WAIT) {
+                        // following MOVE_IN, unless that was the 22nd item and has ended it already.
+                        if (m_eState == eState.PLAY && (m_eItemState == eItemState.MOVE_IN || m_eItemState == eItemState.WAIT)) {
                             m_eState = eState.END;
                             m_fStateTimer = 0;
                             vPos.x = pCenterX;

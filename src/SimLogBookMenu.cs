@@ -435,6 +435,11 @@ public class SimLogBookMenu : MenuPage
 		{
 			this.m_aItems[num4++].m_Plate.SetActive(false);
 		}
+		// Rows past the view are not reached above, so their new allowed entries are found here.
+		for (int k = 0; k < logBook.GetNumEntries(); k++)
+		{
+			bActive = bActive || (logBook.GetEntry(k).m_Type == eLogEntryType.LET_LEGAL && logBook.GetEntry(k).m_bIsNew);
+		}
 		this.m_NewLegal.SetActive(bActive);
 		this.m_NewIllegal.SetActive(IngameMenu.s_Instance.GetNewIllegalItem());
 	}

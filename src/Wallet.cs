@@ -29,6 +29,8 @@ public class Wallet
         m_CountTime = 1.0f;
         m_ScreenState = eWalletScreenState.WSS_OFF;
         m_eAwardState = eAwardBucksState.ABS_IDLE;
+        // Off screen, as Hide leaves it, so the first WipeIn slides the panel in.
+        m_WipeAngle = 3.0f * Mathf.Deg2Rad * 90.0f;
 
         m_hWallet = Resources.Load( "Sprites/menu/menu_wallet" , typeof( Sprite ) ) as Sprite;
 

@@ -178,6 +178,24 @@ public class SaveTests : IDisposable
         Assert.Equal(42u, num);
         Assert.True(reader.FindR32(TAG_REAL, out float real));
         Assert.Equal(2.5f, real);
+        // Past the odd chunk's pad byte, and false for a tag the file doesn't hold.
+        Assert.True(reader.FindU32(TAG_LAST, out uint last));
+        Assert.Equal(7u, last);
+        Assert.False(reader.FindU32(TAG_FORM, out _));
+        Assert.False(reader.FindR32(TAG_FORM, out _));
+    }
+
+    [Fact]
+    public void IffWriter_WritesTheLastChunksPadding()
+    {
+        IFFWriter writer = new IFFWriter();
+        writer.Open("Tail.Sav");
+        // Five bytes with the NUL, declared and written as eight.
+        writer.WriteString(TAG_TEXT, "abcd");
+        writer.Close();
+
+        Assert.Equal(16, writer.GetFileLength());
+        Assert.Equal(16, new FileInfo(Path.Combine(m_Folder, "Tail.Sav")).Length);
     }
 
     [Fact]
