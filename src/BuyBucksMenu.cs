@@ -214,7 +214,7 @@ public class BuyBucksMenu : MenuPage {
 		m_Header.transform.SetParent(m_Plate.transform, false);
 		av3SpriteOffset = m_Header.transform.localPosition;
 		av3SpriteOffset.x = iViewWidth_Half;
-		av3SpriteOffset.y = ((float) m_Header.GetComponent<SpriteRenderer>().sprite.rect.height * 0.5f);
+		av3SpriteOffset.y = (m_Header.GetComponent<SpriteRenderer>().sprite.rect.height * 0.5f);
 		m_Header.transform.localPosition = av3SpriteOffset;
 
 		m_Bg = new GameObject("Bg");
@@ -270,7 +270,7 @@ public class BuyBucksMenu : MenuPage {
 			hIcon.transform.SetParent(m_Plate.transform, false);
 			av3SpriteOffset = hIcon.transform.localPosition;
 			av3SpriteOffset.x = iViewWidth_Half - 120;
-			av3SpriteOffset.y = ITEM_Y_START + ITEM_Y_SPACING * i - 71 - 75 + ((float) hIcon.GetComponent<SpriteRenderer>().sprite.rect.height * 0.5f);
+			av3SpriteOffset.y = ITEM_Y_START + ITEM_Y_SPACING * i - 71 - 75 + (hIcon.GetComponent<SpriteRenderer>().sprite.rect.height * 0.5f);
 			hIcon.transform.localPosition = av3SpriteOffset;
 			m_aIcons[i] = hIcon;
 			GameObject hText = new GameObject("Description");
@@ -363,31 +363,31 @@ public class BuyBucksMenu : MenuPage {
 		MenuItemBaseData Buy_7 = new MenuItemBaseData((int)BuyBucksMenu.eItemID.IID_BUY_7, "menu/xrayshop_inapppurchasebuy", MenuPage.s_White, false, iViewWidth_Half, 1550 + 80, 0, 0, (int)eMenuButtons.MB_BUY_PRODUCT_7, GameMaster.ORDER_IN_LAYER_BACK + 50);
         MenuItemBaseData Buy_Ad = new MenuItemBaseData((int)BuyBucksMenu.eItemID.IID_BUY_FREE, "menu/xrayshop_inapppurchasebuy", MenuPage.s_White, false, iViewWidth_Half, 1780 + 80, 0, 0, (int)eMenuButtons.MB_PLAY_AD, GameMaster.ORDER_IN_LAYER_BACK + 50);
         Color col = new Color(132.0f / 255.0f, 75.0f / 255.0f, 13.0f / 255.0f, 1.0f);
-		m_apBuyButtons[(int)eItemID.IID_BUY_1] = (MenuButtonItem) AddMenuItem(new MenuButtonItem(), Buy_1);
+		m_apBuyButtons[(int)eItemID.IID_BUY_1] = AddMenuItem(new MenuButtonItem(), Buy_1);
 		m_apBuyButtons[(int)eItemID.IID_BUY_1].SetText((int) MenuButtonItem.eSpriteID.BSID_NEUTRAL, 10, GameMaster.s_Instance.m_BigFont, col, "$0.99");
 		m_apBuyButtons[(int)eItemID.IID_BUY_1].SetTextShadow((int) MenuButtonItem.eSpriteID.BSID_NEUTRAL, 2, s_White);
-		m_apBuyButtons[(int)eItemID.IID_BUY_2] = (MenuButtonItem) AddMenuItem(new MenuButtonItem(), Buy_2);
+		m_apBuyButtons[(int)eItemID.IID_BUY_2] = AddMenuItem(new MenuButtonItem(), Buy_2);
 		m_apBuyButtons[(int)eItemID.IID_BUY_2].SetText((int) MenuButtonItem.eSpriteID.BSID_NEUTRAL, 10, GameMaster.s_Instance.m_BigFont, col, "$2.99");
 		m_apBuyButtons[(int)eItemID.IID_BUY_2].SetTextShadow((int) MenuButtonItem.eSpriteID.BSID_NEUTRAL, 2, s_White);
-		m_apBuyButtons[(int)eItemID.IID_BUY_3] = (MenuButtonItem) AddMenuItem(new MenuButtonItem(), Buy_3);
+		m_apBuyButtons[(int)eItemID.IID_BUY_3] = AddMenuItem(new MenuButtonItem(), Buy_3);
 		m_apBuyButtons[(int)eItemID.IID_BUY_3].SetText((int) MenuButtonItem.eSpriteID.BSID_NEUTRAL, 10, GameMaster.s_Instance.m_BigFont, col, "$4.99");
 		m_apBuyButtons[(int)eItemID.IID_BUY_3].SetTextShadow((int) MenuButtonItem.eSpriteID.BSID_NEUTRAL, 2, s_White);
-		m_apBuyButtons[(int)eItemID.IID_BUY_4] = (MenuButtonItem) AddMenuItem(new MenuButtonItem(), Buy_4);
+		m_apBuyButtons[(int)eItemID.IID_BUY_4] = AddMenuItem(new MenuButtonItem(), Buy_4);
 		m_apBuyButtons[(int)eItemID.IID_BUY_4].SetText((int) MenuButtonItem.eSpriteID.BSID_NEUTRAL, 10, GameMaster.s_Instance.m_BigFont, col, "$9.99");
 		m_apBuyButtons[(int)eItemID.IID_BUY_4].SetTextShadow((int) MenuButtonItem.eSpriteID.BSID_NEUTRAL, 2, s_White);
-		m_apBuyButtons[(int)eItemID.IID_BUY_5] = (MenuButtonItem) AddMenuItem(new MenuButtonItem(), Buy_5);
+		m_apBuyButtons[(int)eItemID.IID_BUY_5] = AddMenuItem(new MenuButtonItem(), Buy_5);
 		m_apBuyButtons[(int)eItemID.IID_BUY_5].SetText((int) MenuButtonItem.eSpriteID.BSID_NEUTRAL, 10, GameMaster.s_Instance.m_BigFont, col, "$19.99");
 		m_apBuyButtons[(int)eItemID.IID_BUY_5].SetTextShadow((int) MenuButtonItem.eSpriteID.BSID_NEUTRAL, 2, s_White);
-		m_apBuyButtons[(int)eItemID.IID_BUY_6] = (MenuButtonItem) AddMenuItem(new MenuButtonItem(), Buy_6);
+		m_apBuyButtons[(int)eItemID.IID_BUY_6] = AddMenuItem(new MenuButtonItem(), Buy_6);
 		m_apBuyButtons[(int)eItemID.IID_BUY_6].SetText((int) MenuButtonItem.eSpriteID.BSID_NEUTRAL, 10, GameMaster.s_Instance.m_BigFont, col, "$49.99");
 		m_apBuyButtons[(int)eItemID.IID_BUY_6].SetTextShadow((int) MenuButtonItem.eSpriteID.BSID_NEUTRAL, 2, s_White);
-		m_apBuyButtons[(int)eItemID.IID_BUY_7] = (MenuButtonItem) AddMenuItem(new MenuButtonItem(), Buy_7);
+		m_apBuyButtons[(int)eItemID.IID_BUY_7] = AddMenuItem(new MenuButtonItem(), Buy_7);
 		m_apBuyButtons[(int)eItemID.IID_BUY_7].SetText((int) MenuButtonItem.eSpriteID.BSID_NEUTRAL, 10, GameMaster.s_Instance.m_BigFont, col, "$99.99");
 		m_apBuyButtons[(int)eItemID.IID_BUY_7].SetTextShadow((int) MenuButtonItem.eSpriteID.BSID_NEUTRAL, 2, s_White);
 
 		// The ad button goes in slot 0, which the quit button never uses. OnTick treats slot 0 as
 		// the FREE! button.
-		m_apBuyButtons[0] = (MenuButtonItem) AddMenuItem(new MenuButtonItem(), Buy_Ad);
+		m_apBuyButtons[0] = AddMenuItem(new MenuButtonItem(), Buy_Ad);
 		m_apBuyButtons[0].SetText((int) MenuButtonItem.eSpriteID.BSID_NEUTRAL, 10, GameMaster.s_Instance.m_BigFont, col, "FREE!");
 		m_apBuyButtons[0].SetTextShadow((int) MenuButtonItem.eSpriteID.BSID_NEUTRAL, 2, s_White);
 
@@ -555,7 +555,7 @@ public class BuyBucksMenu : MenuPage {
 			}
 			// Averages only the samples filled so far, up to 8. This avoids dividing by stale
 			// zeros right after a drag starts.
-			m_ScrollSpeed /= (float) m_nSamples;
+			m_ScrollSpeed /= m_nSamples;
 			m_LastTickDragY = m_StartDragY;
 		}
 		// The first row's Y follows the scroll offset, and each later row is 230 lower.
@@ -580,7 +580,7 @@ public class BuyBucksMenu : MenuPage {
             if (m_aIcons[i] != null)
             {
                 av3SpriteOffset = m_aIcons[i].transform.localPosition;
-                av3SpriteOffset.y = iTargetY + ITEM_Y_SPACING - 71 - 75 + ((float)m_aIcons[i].GetComponent<SpriteRenderer>().sprite.rect.height * 0.5f);
+                av3SpriteOffset.y = iTargetY + ITEM_Y_SPACING - 71 - 75 + (m_aIcons[i].GetComponent<SpriteRenderer>().sprite.rect.height * 0.5f);
                 m_aIcons[i].transform.localPosition = av3SpriteOffset;
             }
             if (m_aDescriptions[i] != null)

@@ -183,12 +183,12 @@ public class MessageBox : MenuPage
                                               0,
                                               6050);
 
-        m_OkButton = (MenuButtonItem)AddMenuItem(new MenuButtonItem(), oMIBD); 
-        m_OkButton.SetTextShadow(0, (int)2, s_WhiteHalfOpaque);
+        m_OkButton = AddMenuItem(new MenuButtonItem(), oMIBD); 
+        m_OkButton.SetTextShadow(0, 2, s_WhiteHalfOpaque);
         m_OkButton.SetText(0, 12, GameMaster.s_Instance.m_BigFont, s_BlackHalfOpaque, "OK");
 
-        m_CancelButton = (MenuButtonItem)AddMenuItem(new MenuButtonItem(), oMIBD2);
-        m_CancelButton.SetTextShadow(0, (int)2, s_WhiteHalfOpaque);
+        m_CancelButton = AddMenuItem(new MenuButtonItem(), oMIBD2);
+        m_CancelButton.SetTextShadow(0, 2, s_WhiteHalfOpaque);
         m_CancelButton.SetText(0, 12, GameMaster.s_Instance.m_BigFont, s_BlackHalfOpaque, "Not Now");
 
         // Both start hidden; Show makes the page visible through the menu manager.

@@ -124,7 +124,7 @@ Application.unityVersion, Analytics.getInstance().getUserId() );
 		// Scaled to the full view size in units, which assumes the box sprite is one unit wide.
 		m_FadePlate.transform.localScale = vPos;
 		m_FadePlate.AddComponent< SpriteRenderer>();
-		m_FadePlate.GetComponent< SpriteRenderer >().sprite = ( Sprite )GameMaster.s_Instance.m_aGenBoxes[ 4 ];
+		m_FadePlate.GetComponent< SpriteRenderer >().sprite = GameMaster.s_Instance.m_aGenBoxes[ 4 ];
 		m_FadePlate.GetComponent< SpriteRenderer >().flipY = true;
 		// Just below the plate canvas order of 1990, so it dims everything behind the overlay.
 		m_FadePlate.GetComponent< SpriteRenderer >().sortingOrder = 1899;
@@ -340,10 +340,10 @@ Application.unityVersion, Analytics.getInstance().getUserId() );
 		
 		AddMenuItem( new MenuButtonItem(), closeData );
 		
-		m_pMusicButton = ( MenuButtonItem)AddMenuItem( new MenuButtonItem(), musicBack );
+		m_pMusicButton = AddMenuItem( new MenuButtonItem(), musicBack );
 		m_pMusicButton.SetTextShadow( 0, 2, m_WhiteHalfOpaque );
 		
-		m_pSoundButton = ( MenuButtonItem )AddMenuItem( new MenuButtonItem(), soundBack );
+		m_pSoundButton = AddMenuItem( new MenuButtonItem(), soundBack );
 		m_pSoundButton.SetTextShadow( 0, 2, m_WhiteHalfOpaque );
 		
 		// hide plate
@@ -479,7 +479,7 @@ Application.unityVersion, Analytics.getInstance().getUserId() );
 		{
 			// Eight-slot ring of per-second speeds; the & 7 wrap needs the array size to stay a
 			// power of two.
-			m_aScrollSpeedAcc[ m_iSampleIndex ] = ( float )( m_StartDragY - m_LastTickDragY ) / fTimeStep;
+			m_aScrollSpeedAcc[ m_iSampleIndex ] = ( m_StartDragY - m_LastTickDragY ) / fTimeStep;
 			m_iSampleIndex = ( m_iSampleIndex + 1 ) & 7;
 			if( m_nSamples < 8 )
 			{

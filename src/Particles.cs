@@ -86,7 +86,7 @@ public class Particles : MonoBehaviour {
 	void Update() {
 		// Removing an entry shifts later ones down, so the loop reads Count every pass and steps i
 		// back after each RemoveAt.
-		for (int i=0; i<(int) m_lParticles.Count; i++) {
+		for (int i=0; i<m_lParticles.Count; i++) {
 			Particle particle=m_lParticles[i];
 
 			// Check if it's time to display particle
@@ -97,9 +97,9 @@ public class Particles : MonoBehaviour {
 				{
 					// Display particle
 					if (particle.type!=2)
-						(particle.gameObject.GetComponent<SpriteRenderer>() as SpriteRenderer).enabled=true;
+						particle.gameObject.GetComponent<SpriteRenderer>().enabled=true;
 					else
-						(particle.gameObject.GetComponent<Text>() as Text).enabled=true;
+						particle.gameObject.GetComponent<Text>().enabled=true;
 				}
 			}
 
@@ -231,7 +231,7 @@ public class Particles : MonoBehaviour {
 		particle.holdTime=0.0f;
 
 		// Instantiate particle
-		particle.gameObject=Instantiate(m_aBagDebris[Random.Range(0,m_aBagDebris.Length)],vPos+particle.velocity*Random.Range(0.0f,0.1f),Quaternion.identity) as GameObject;
+		particle.gameObject=Instantiate(m_aBagDebris[Random.Range(0,m_aBagDebris.Length)],vPos+particle.velocity*Random.Range(0.0f,0.1f),Quaternion.identity);
 		particle.gameObject.GetComponent<SpriteRenderer>().sortingOrder=560;
 
 		// Set as child of background
@@ -266,7 +266,7 @@ public class Particles : MonoBehaviour {
 			particle.holdTime=0.0f;
 
 			// Instantiate particle
-			particle.gameObject=Instantiate(m_ScannerSmoke,vPos+particle.velocity*Random.Range(-0.25f,0.25f),Quaternion.identity) as GameObject;
+			particle.gameObject=Instantiate(m_ScannerSmoke,vPos+particle.velocity*Random.Range(-0.25f,0.25f),Quaternion.identity);
 			particle.gameObject.GetComponent<SpriteRenderer>().sortingOrder=1002;
 
 			// Set as child of background
@@ -301,7 +301,7 @@ public class Particles : MonoBehaviour {
 			particle.holdTime=0.0f;
 
 			// Instantiate particle
-			particle.gameObject=Instantiate(m_aHitStars[Random.Range(0,m_aHitStars.Length)],vPos+particle.velocity*Random.Range(0.15f,0.25f),Quaternion.identity) as GameObject;
+			particle.gameObject=Instantiate(m_aHitStars[Random.Range(0,m_aHitStars.Length)],vPos+particle.velocity*Random.Range(0.15f,0.25f),Quaternion.identity);
 			particle.gameObject.GetComponent<SpriteRenderer>().sprite=m_aahHitStars[GameMaster.s_Instance.GetCurrentStylePack()][Random.Range(0,3)];
 			particle.gameObject.GetComponent<SpriteRenderer>().sortingOrder=5750;
 
@@ -337,7 +337,7 @@ public class Particles : MonoBehaviour {
 			particle.pos=vPos;
 			// Twelve directions 30 degrees apart, each with speed 40. For example, i=3 gives (40,
 			// 0).
-			particle.velocity=new Vector3(40.0f*Mathf.Sin((Mathf.PI*2.0f)*((float) i/12.0f)),40.0f*Mathf.Cos((Mathf.PI*2.0f)*((float) i/12.0f)));
+			particle.velocity=new Vector3(40.0f*Mathf.Sin((Mathf.PI*2.0f)*(i/12.0f)),40.0f*Mathf.Cos((Mathf.PI*2.0f)*(i/12.0f)));
 			particle.accelleration=new Vector3(0.0f,0.0f);
 			particle.angularSpeed=new Vector3(0.0f,0.0f);
 			particle.type=3;
@@ -346,7 +346,7 @@ public class Particles : MonoBehaviour {
 			particle.holdTime=0.125f;
 
 			// Instantiate particle smoke
-			particle.gameObject=Instantiate(m_BubblePop,vPos,Quaternion.identity) as GameObject;
+			particle.gameObject=Instantiate(m_BubblePop,vPos,Quaternion.identity);
 			particle.gameObject.GetComponent<SpriteRenderer>().sortingOrder=750;
 			particle.gameObject.GetComponent<SpriteRenderer>().color=new Color(0.0f,1.0f,0.0f,1.0f);
 			particle.gameObject.GetComponent<SpriteRenderer>().enabled=false;
@@ -372,7 +372,7 @@ public class Particles : MonoBehaviour {
 		particle.type=4;
 		particle.holdTime=0.0f;
 
-		particle.gameObject=Instantiate((type==0 ? m_HoldRewardIcon : m_FirstClassRewardIcon),vPos,Quaternion.identity) as GameObject;
+		particle.gameObject=Instantiate((type==0 ? m_HoldRewardIcon : m_FirstClassRewardIcon),vPos,Quaternion.identity);
 		particle.gameObject.GetComponent<SpriteRenderer>().sortingOrder=750;
 
 		// Set as child of background
@@ -398,7 +398,7 @@ public class Particles : MonoBehaviour {
 		particle.type=2;
 		particle.holdTime=0.125f;
 
-		particle.gameObject=Instantiate(m_ScoreParticle,vPos,Quaternion.identity) as GameObject;
+		particle.gameObject=Instantiate(m_ScoreParticle,vPos,Quaternion.identity);
 		particle.gameObject.GetComponent<Text>().text=score;
 		particle.gameObject.GetComponent<Text>().enabled=false;
 
@@ -432,7 +432,7 @@ public class Particles : MonoBehaviour {
 		particle.holdTime=0.0f;
 
 		// Instantiate particle
-		particle.gameObject=Instantiate((eType==eSpecialPassengerBehaviour.SPB_HOLD ? m_HoldFailIcon : (eType==eSpecialPassengerBehaviour.SPB_FIRST_CLASS ? m_FirstClassFailIcon : m_FlightCrewFailIcon)),vPos,Quaternion.identity) as GameObject;
+		particle.gameObject=Instantiate((eType==eSpecialPassengerBehaviour.SPB_HOLD ? m_HoldFailIcon : (eType==eSpecialPassengerBehaviour.SPB_FIRST_CLASS ? m_FirstClassFailIcon : m_FlightCrewFailIcon)),vPos,Quaternion.identity);
 		particle.gameObject.transform.parent=s_Background.transform;
 		particle.gameObject.GetComponent<SpriteRenderer>().sortingOrder=750;
 		particle.gameObject.transform.localPosition=vPos;
@@ -463,7 +463,7 @@ public class Particles : MonoBehaviour {
 			particle.holdTime=0.0f;
 
 			// Instantiate particle
-			particle.gameObject=Instantiate(m_Shield,particle.pos,Quaternion.identity) as GameObject;
+			particle.gameObject=Instantiate(m_Shield,particle.pos,Quaternion.identity);
 			particle.gameObject.transform.parent=s_Background.transform;
 			particle.gameObject.GetComponent<SpriteRenderer>().sortingOrder=1048;
 			particle.gameObject.transform.localPosition=particle.pos;
@@ -491,7 +491,7 @@ public class Particles : MonoBehaviour {
 				particle.holdTime=0.0f;
 
 				// Instantiate particle
-				particle.gameObject=Instantiate(m_Shield,particle.pos,Quaternion.identity) as GameObject;
+				particle.gameObject=Instantiate(m_Shield,particle.pos,Quaternion.identity);
 				particle.gameObject.transform.parent=s_Background.transform;
 				particle.gameObject.GetComponent<SpriteRenderer>().sortingOrder=1050;
 				particle.gameObject.transform.localPosition=particle.pos;
@@ -520,7 +520,7 @@ public class Particles : MonoBehaviour {
 			particle.holdTime=0.0f;
 
 			// Instantiate particle
-			particle.gameObject=Instantiate(m_Shield,particle.pos,Quaternion.identity) as GameObject;
+			particle.gameObject=Instantiate(m_Shield,particle.pos,Quaternion.identity);
 			particle.gameObject.transform.parent=s_Background.transform;
 			particle.gameObject.GetComponent<SpriteRenderer>().sortingOrder=1050;
 			particle.gameObject.transform.localPosition=particle.pos;
@@ -547,7 +547,7 @@ public class Particles : MonoBehaviour {
 			particle.holdTime=0.0f;
 
 			// Instantiate particle
-			particle.gameObject=Instantiate(m_Shield,vPos,Quaternion.identity) as GameObject;
+			particle.gameObject=Instantiate(m_Shield,vPos,Quaternion.identity);
 			particle.gameObject.transform.parent=s_Background.transform;
 			particle.gameObject.GetComponent<SpriteRenderer>().sortingOrder=1050;
 			particle.gameObject.transform.localPosition=vPos;
@@ -572,7 +572,7 @@ public class Particles : MonoBehaviour {
 				particle.holdTime=0.5f;
 
 				// Instantiate particle
-				particle.gameObject=Instantiate(m_ScannerSmoke,vPos,Quaternion.identity) as GameObject;
+				particle.gameObject=Instantiate(m_ScannerSmoke,vPos,Quaternion.identity);
 				particle.gameObject.transform.parent=s_Background.transform;
 				particle.gameObject.GetComponent<SpriteRenderer>().sortingOrder=1050;
 				particle.gameObject.transform.localPosition=vPos;
@@ -601,7 +601,7 @@ public class Particles : MonoBehaviour {
 		// shield's 0.5 s.
 		particle.holdTime=(GameMaster.s_Instance.GetSimulatorMode() ? 0.3f : 0.5f);
 
-		particle.gameObject=Instantiate(m_ShieldPieceLeft,vPos,Quaternion.identity) as GameObject;
+		particle.gameObject=Instantiate(m_ShieldPieceLeft,vPos,Quaternion.identity);
 		particle.gameObject.transform.parent=s_Background.transform;
 		particle.gameObject.GetComponent<SpriteRenderer>().sortingOrder=1052;
 		particle.gameObject.transform.localPosition=vPos;
@@ -625,7 +625,7 @@ public class Particles : MonoBehaviour {
 		particle.type=7;
 		particle.holdTime=(GameMaster.s_Instance.GetSimulatorMode() ? 0.3f: 0.5f);
 
-		particle.gameObject=Instantiate(m_ShieldPieceRight,vPos,Quaternion.identity) as GameObject;
+		particle.gameObject=Instantiate(m_ShieldPieceRight,vPos,Quaternion.identity);
 		particle.gameObject.transform.parent=s_Background.transform;
 		particle.gameObject.GetComponent<SpriteRenderer>().sortingOrder=1052;
 		particle.gameObject.transform.localPosition=vPos;
@@ -654,7 +654,7 @@ public class Particles : MonoBehaviour {
 			particle.type=1;
 			particle.holdTime=0.3f;
 
-			particle.gameObject=Instantiate(m_ShieldPieceRight,vPos,Quaternion.identity) as GameObject;
+			particle.gameObject=Instantiate(m_ShieldPieceRight,vPos,Quaternion.identity);
 			particle.gameObject.transform.parent=s_Background.transform;
 			// Sorted just above the backdrop at 1048 and below the stars and pieces.
 			particle.gameObject.GetComponent<SpriteRenderer>().sortingOrder=1049;
@@ -684,7 +684,7 @@ public class Particles : MonoBehaviour {
 		particle.holdTime=0.125f;
 
 		// Instantiate particle
-		particle.gameObject=Instantiate(m_ScoreParticle,vPos,Quaternion.identity) as GameObject;
+		particle.gameObject=Instantiate(m_ScoreParticle,vPos,Quaternion.identity);
 		particle.gameObject.GetComponent<Text>().text=sScore;
 		particle.gameObject.GetComponent<Text>().enabled=false;
 		particle.gameObject.transform.SetParent(s_HUD.transform);

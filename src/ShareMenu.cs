@@ -478,11 +478,11 @@ public class ShareMenu : MenuPage
 		// centre of their dark strip.
 		MenuItemBaseData iFBUpload = new MenuItemBaseData((int)eItemID.IID_FB_UPLOAD, "menu/menu_fbupload", MenuPage.s_White, false, c - 150, GameMaster.s_Instance.GetViewHeight() - 64, 0, 0, 0, 8050);
 		MenuItemBaseData iFBCancel = new MenuItemBaseData((int)eItemID.IID_FB_CANCEL, "menu/menu_fbcancel", MenuPage.s_White, false, c + 150, GameMaster.s_Instance.GetViewHeight() - 64, 0, 0, 0, 8050);
-		m_pContinueButton = (MenuButtonItem)AddMenuItem(new MenuButtonItem(), id);
-		m_pShareButton1 = (MenuButtonItem)AddMenuItem(new MenuButtonItem(), ishp);
-		m_pShareButton2 = (MenuButtonItem)AddMenuItem(new MenuButtonItem(), iphp);
-		m_pFBUploadButton = (MenuButtonItem)AddMenuItem(new MenuButtonItem(), iFBUpload);
-		m_pFBCancelUploadButton = (MenuButtonItem)AddMenuItem(new MenuButtonItem(), iFBCancel);
+		m_pContinueButton = AddMenuItem(new MenuButtonItem(), id);
+		m_pShareButton1 = AddMenuItem(new MenuButtonItem(), ishp);
+		m_pShareButton2 = AddMenuItem(new MenuButtonItem(), iphp);
+		m_pFBUploadButton = AddMenuItem(new MenuButtonItem(), iFBUpload);
+		m_pFBCancelUploadButton = AddMenuItem(new MenuButtonItem(), iFBCancel);
 
 		// Everything starts hidden; OnPageEnter and SetFade turn it on.
 		m_Plate.SetActive(false);

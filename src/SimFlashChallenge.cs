@@ -93,7 +93,7 @@ public class SimFlashChallenge : MenuPage {
 
 
 
-        Vector3	vScale = (Vector3)(GameMaster.s_Instance.GetViewCenter());
+        Vector3	vScale = GameMaster.s_Instance.GetViewCenter();
         GameObject pObj = GameObject.Find("SimFlashChallenge/Bg");
         pObj.transform.localPosition = vScale;
 
@@ -171,7 +171,7 @@ public class SimFlashChallenge : MenuPage {
                 // The first icon is the scene object itself and the other 21 are clones of it.
                 // SetParent with false keeps the passed position as the local position on the
                 // plate.
-                pObj = (GameObject)(GameObject.Instantiate(pObj, vScale, Quaternion.identity));
+                pObj = GameObject.Instantiate(pObj, vScale, Quaternion.identity);
                 pObj.transform.SetParent(m_Plate.transform, false);
             } else {
                 pObj.transform.localPosition = vScale;
@@ -194,7 +194,7 @@ public class SimFlashChallenge : MenuPage {
         pData = new MenuItemBaseData(
             (int)eItemID.IID_QUIT, GameMaster.s_Instance.m_aGenBoxes[29],
             s_White, false, 104, GameMaster.s_Instance.GetViewHeight() - 32, 0, 0, 42, 2050);
-        m_pQuitButton = (MenuButtonItem)AddMenuItem(new MenuButtonItem(), pData);
+        m_pQuitButton = AddMenuItem(new MenuButtonItem(), pData);
         m_pQuitButton.SetText(0,	//	no image
             12,	//	inset
             GameMaster.s_Instance.m_SmallSimFont,
@@ -209,7 +209,7 @@ public class SimFlashChallenge : MenuPage {
         pData = new MenuItemBaseData(
             (int)eItemID.IID_ACHIEVEMENTS, GameMaster.s_Instance.m_aGenBoxes[30],
             s_White, false, pCenterX, GameMaster.s_Instance.GetViewHeight() - 32, 0, 0, 157, 2050);
-        m_pAchievementsButton = (MenuButtonItem)AddMenuItem(new MenuButtonItem(), pData);
+        m_pAchievementsButton = AddMenuItem(new MenuButtonItem(), pData);
         m_pAchievementsButton.SetText(0,	//	no image
             12,	//	inset
             GameMaster.s_Instance.m_SmallSimFont,

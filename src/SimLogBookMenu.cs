@@ -173,10 +173,10 @@ public class SimLogBookMenu : MenuPage
 		MenuItemBaseData mid2 = new MenuItemBaseData(1, (string)null, MenuPage.s_White, false, num + 158, 129, 316, 62, 164, 4250);
 		MenuItemBaseData mid3 = new MenuItemBaseData(2, (string)null, MenuPage.s_White, false, num - 158, 129, 316, 62, 165, 4250);
 		base.AddMenuItem(new MenuButtonItem(), mid);
-		this.m_pTabLegal = (MenuButtonItem)base.AddMenuItem(new MenuButtonItem(), mid2);
+		this.m_pTabLegal = base.AddMenuItem(new MenuButtonItem(), mid2);
 		this.m_pTabLegal.SetSelectedGfx(GameMaster.s_Instance.m_aGenBoxes[5]);
 		this.m_pTabLegal.SetSelected(false);
-		this.m_pTabIllegal = (MenuButtonItem)base.AddMenuItem(new MenuButtonItem(), mid3);
+		this.m_pTabIllegal = base.AddMenuItem(new MenuButtonItem(), mid3);
 		this.m_pTabIllegal.SetSelectedGfx(GameMaster.s_Instance.m_aGenBoxes[6]);
 		this.m_pTabIllegal.SetSelected(true);
 		for (int i = 0; i < 10; i++)

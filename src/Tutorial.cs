@@ -266,7 +266,7 @@ public class Tutorial : MenuPage
 
         // Both buttons share the quit id; only the one matching the current mode is kept in the
         // item list by InitTutorial.
-        m_OkButton = (MenuButtonItem)AddMenuItem( new MenuButtonItem(),menuItemData );
+        m_OkButton = AddMenuItem( new MenuButtonItem(),menuItemData );
 
         MenuItemBaseData simMenuItemData = new MenuItemBaseData(
             (int)eItemID.IID_QUIT,
@@ -281,7 +281,7 @@ public class Tutorial : MenuPage
             5150
             );
 
-        m_SimOkButton = (MenuButtonItem)AddMenuItem(new MenuButtonItem(), simMenuItemData);
+        m_SimOkButton = AddMenuItem(new MenuButtonItem(), simMenuItemData);
         m_SimOkButton.SetText(0, 28, GameMaster.s_Instance.m_BigSimFont, s_White, "CONTINUE");
         m_SimOkButton.SetTextShadow(0, 2, s_Black);
 

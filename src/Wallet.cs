@@ -111,7 +111,7 @@ public class Wallet
 
         Vector3 Pos = m_Wallet.transform.localPosition;
         // Puts the panel half its sprite height above the view top, matching where Tick places it.
-        Pos.y = (float)GameMaster.s_Instance.GetViewHeight() + m_Wallet.GetComponent<SpriteRenderer>().sprite.rect.height * 0.5f;
+        Pos.y = GameMaster.s_Instance.GetViewHeight() + m_Wallet.GetComponent<SpriteRenderer>().sprite.rect.height * 0.5f;
         m_Wallet.transform.localPosition = Pos;
         m_Wallet.SetActive(true);
         // Clears bills left from a previous showing before the new slide-in.
@@ -335,7 +335,7 @@ public class Wallet
                     suFlyingBill.m_Time = m_CountTime;
                     // Velocity is the whole offset to the target, scaled by 2*timeStep per tick.
                     // The bill arrives in about 0.5 s and keeps going until m_Time runs out.
-                    suFlyingBill.m_vecVelocity = new Vector2((float)(BillX - suFlyingBill.m_vecPos.x), (float)(BillY - suFlyingBill.m_vecPos.y)) * (Random.Range(0.95f, 1.05f));
+                    suFlyingBill.m_vecVelocity = new Vector2(BillX - suFlyingBill.m_vecPos.x, BillY - suFlyingBill.m_vecPos.y) * (Random.Range(0.95f, 1.05f));
                     suFlyingBill.m_Angle = 0.0f;
                     suFlyingBill.m_BaseScale = 1.0f;
                     suFlyingBill.m_ScaleSpeed = 0.0f;
@@ -356,7 +356,7 @@ public class Wallet
                         suFlyingBill.m_vecPos = m_vecBillSpawnPos;
                         // Scaled by 1/m_CountTime, so the bill covers about 1.5 times the offset
                         // over the count.
-                        suFlyingBill.m_vecVelocity = new Vector2((float)(BillX - suFlyingBill.m_vecPos.x), (float)(BillY - suFlyingBill.m_vecPos.y)) * (Random.Range(1.45f, 1.55f))* (1.0f/m_CountTime);
+                        suFlyingBill.m_vecVelocity = new Vector2(BillX - suFlyingBill.m_vecPos.x, BillY - suFlyingBill.m_vecPos.y) * (Random.Range(1.45f, 1.55f))* (1.0f/m_CountTime);
                         suFlyingBill.m_vecAcceleration.x = 0.0f;
                         suFlyingBill.m_vecAcceleration.y = 0.0f;
                         suFlyingBill.m_Time = m_CountTime;
@@ -415,7 +415,7 @@ public class Wallet
         Tf.text = (CurrBucks).ToString("N0");
 
         Vector3 pos = m_Wallet.transform.localPosition;
-        pos.y = (float)GameMaster.s_Instance.GetViewHeight() + m_WipeYPos + m_Wallet.GetComponent<SpriteRenderer>().sprite.rect.height * 0.5f;
+        pos.y = GameMaster.s_Instance.GetViewHeight() + m_WipeYPos + m_Wallet.GetComponent<SpriteRenderer>().sprite.rect.height * 0.5f;
         m_Wallet.transform.localPosition = pos;
     }
 
