@@ -53,7 +53,7 @@ public class MessageBox : MenuPage
 
         m_FadePlate.transform.localScale = v;
         m_FadePlate.AddComponent<SpriteRenderer>();
-        m_FadePlate.GetComponent<SpriteRenderer>().sprite = GameMaster.s_Instance.m_aGenBoxes[4];
+        m_FadePlate.GetComponent<SpriteRenderer>().sprite = GameMaster.s_Instance.m_aGenBoxes[(int)GameMaster.SPRITE_BOXES.SB_WHITE_CENTRE];
         m_FadePlate.GetComponent<SpriteRenderer>().flipY = true;
         // Sorting orders keep the dimming plate (6000) under the plate parts (6010), the buttons
         // (6050) and the plate canvas (6100).

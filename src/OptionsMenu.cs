@@ -124,7 +124,7 @@ Application.unityVersion, Analytics.getInstance().getUserId() );
 		// Scaled to the full view size in units, which assumes the box sprite is one unit wide.
 		m_FadePlate.transform.localScale = vPos;
 		m_FadePlate.AddComponent< SpriteRenderer>();
-		m_FadePlate.GetComponent< SpriteRenderer >().sprite = GameMaster.s_Instance.m_aGenBoxes[ 4 ];
+		m_FadePlate.GetComponent< SpriteRenderer >().sprite = GameMaster.s_Instance.m_aGenBoxes[ ( int )GameMaster.SPRITE_BOXES.SB_WHITE_CENTRE ];
 		m_FadePlate.GetComponent< SpriteRenderer >().flipY = true;
 		// Just below the plate canvas order of 1990, so it dims everything behind the overlay.
 		m_FadePlate.GetComponent< SpriteRenderer >().sortingOrder = 1899;

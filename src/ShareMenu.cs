@@ -94,7 +94,7 @@ public class ShareMenu : MenuPage
 		l.y = GameMaster.s_Instance.GetViewHeight();
 		m_FadePlate.transform.localScale = l;
 		m_FadePlate.AddComponent<SpriteRenderer>();
-		m_FadePlate.GetComponent<SpriteRenderer>().sprite = GameMaster.s_Instance.m_aGenBoxes[4];
+		m_FadePlate.GetComponent<SpriteRenderer>().sprite = GameMaster.s_Instance.m_aGenBoxes[(int)GameMaster.SPRITE_BOXES.SB_WHITE_CENTRE];
 		m_FadePlate.GetComponent<SpriteRenderer>().flipY = true;
 		// The sort orders layer as follows: dim backdrop 3000, popup frame 3010, dividers 3011,
 		// buttons 3050, popup canvas 3090. The bag of the day card uses 8000 and up so it covers
@@ -278,7 +278,7 @@ public class ShareMenu : MenuPage
 		l.y = GameMaster.s_Instance.GetViewHeight();
 		m_BagOfTheDayPlate.transform.localScale = l;
 		m_BagOfTheDayPlate.AddComponent<SpriteRenderer>();
-		m_BagOfTheDayPlate.GetComponent<SpriteRenderer>().sprite = GameMaster.s_Instance.m_aGenBoxes[4];
+		m_BagOfTheDayPlate.GetComponent<SpriteRenderer>().sprite = GameMaster.s_Instance.m_aGenBoxes[(int)GameMaster.SPRITE_BOXES.SB_WHITE_CENTRE];
 		m_BagOfTheDayPlate.GetComponent<SpriteRenderer>().flipY = true;
 		m_BagOfTheDayPlate.GetComponent<SpriteRenderer>().sortingOrder = 8000;
 		// This is a full-view opaque backdrop for the card. The caption and URL text copy its
@@ -413,7 +413,7 @@ public class ShareMenu : MenuPage
 		otd.AddComponent<SpriteRenderer>();
 		otd.GetComponent<SpriteRenderer>().flipY = true;
 		otd.GetComponent<SpriteRenderer>().sortingOrder = 8015;
-		otd.GetComponent<SpriteRenderer>().sprite = GameMaster.s_Instance.m_aGenBoxes[4];
+		otd.GetComponent<SpriteRenderer>().sprite = GameMaster.s_Instance.m_aGenBoxes[(int)GameMaster.SPRITE_BOXES.SB_WHITE_CENTRE];
 		otd.GetComponent<SpriteRenderer>().color = MenuPage.s_White;
 		otd.transform.SetParent(m_BagOfTheDay.transform, false);
 		l.x = c;
@@ -431,7 +431,7 @@ public class ShareMenu : MenuPage
 		// The dark strip behind the upload and cancel buttons covers the bottom 128 units. At 8025
 		// it sits above the card (8011 to 8015) and below the buttons (8050).
 		otd.GetComponent<SpriteRenderer>().sortingOrder = 8025;
-		otd.GetComponent<SpriteRenderer>().sprite = GameMaster.s_Instance.m_aGenBoxes[4];
+		otd.GetComponent<SpriteRenderer>().sprite = GameMaster.s_Instance.m_aGenBoxes[(int)GameMaster.SPRITE_BOXES.SB_WHITE_CENTRE];
 		otd.GetComponent<SpriteRenderer>().color = MenuPage.s_BlackHalfOpaque;
 		otd.transform.SetParent(m_BagOfTheDay.transform, false);
 		l.x = c;
@@ -617,7 +617,7 @@ public class ShareMenu : MenuPage
 		case (int)eItemID.IID_QUIT:
 			// Leaving the page also hides the wallet and ends the bag of the day object, if there
 			// is one.
-			m_Manager.ClearOverlayPage(0);
+			m_Manager.ClearOverlayPage(eOverlayPageFX.FX_NONE);
 			GameMaster.s_Instance.GetWallet().WipeOut();
 			if (GameMaster.s_Instance.GetBagOfTheDay () != null) {
 				GameMaster.s_Instance.GetBagOfTheDay ().EndLife ();

@@ -8,8 +8,7 @@ using UnityEngine.UI;
 public class SimLogBookMenu : MenuPage
 {
 	/// <summary>
-	/// Values double as button ids: OnTouchEnd switches on 0 close, 1 allowed tab, 2 prohibited
-	/// tab, matching the ids given in OnInit.
+	/// Values double as the button ids given in OnInit, which OnTouchEnd switches on.
 	/// </summary>
 	private enum eItemID
 	{
@@ -169,9 +168,9 @@ public class SimLogBookMenu : MenuPage
 		// Close button at the top right; the two tabs split the bar at x = centre ± 158, each 316
 		// px wide.
 		int y = 50;
-		MenuItemBaseData mid = new MenuItemBaseData(0, GameMaster.s_Instance.m_aGenBoxes[0], MenuPage.s_White, false, num + 272, y, 0, 0, 163, 4250);
-		MenuItemBaseData mid2 = new MenuItemBaseData(1, (string)null, MenuPage.s_White, false, num + 158, 129, 316, 62, 164, 4250);
-		MenuItemBaseData mid3 = new MenuItemBaseData(2, (string)null, MenuPage.s_White, false, num - 158, 129, 316, 62, 165, 4250);
+		MenuItemBaseData mid = new MenuItemBaseData((int)SimLogBookMenu.eItemID.IID_CLOSE, GameMaster.s_Instance.m_aGenBoxes[0], MenuPage.s_White, false, num + 272, y, 0, 0, 163, 4250);
+		MenuItemBaseData mid2 = new MenuItemBaseData((int)SimLogBookMenu.eItemID.IID_TAB_LEGAL, (string)null, MenuPage.s_White, false, num + 158, 129, 316, 62, 164, 4250);
+		MenuItemBaseData mid3 = new MenuItemBaseData((int)SimLogBookMenu.eItemID.IID_TAB_ILLEGAL, (string)null, MenuPage.s_White, false, num - 158, 129, 316, 62, 165, 4250);
 		base.AddMenuItem(new MenuButtonItem(), mid);
 		this.m_pTabLegal = base.AddMenuItem(new MenuButtonItem(), mid2);
 		this.m_pTabLegal.SetSelectedGfx(GameMaster.s_Instance.m_aGenBoxes[5]);
@@ -196,12 +195,12 @@ public class SimLogBookMenu : MenuPage
 	{
 		switch (buttonID)
 		{
-		case 0:
+		case (int)SimLogBookMenu.eItemID.IID_CLOSE:
 			GameMaster.s_Instance.GetWallet().WipeOut();
-			this.m_Manager.ClearOverlayPage(0);
+			this.m_Manager.ClearOverlayPage(eOverlayPageFX.FX_NONE);
 			IngameMenu.s_Instance.NewItems(false, false);
 			return;
-		case 1:
+		case (int)SimLogBookMenu.eItemID.IID_TAB_LEGAL:
 			GameMaster.s_Instance.GetWallet().WipeOut();
 			this.m_pTabLegal.SetSelected(true);
 			this.m_pTabIllegal.SetSelected(false);
@@ -216,7 +215,7 @@ public class SimLogBookMenu : MenuPage
 			}
 			this.Render();
 			return;
-		case 2:
+		case (int)SimLogBookMenu.eItemID.IID_TAB_ILLEGAL:
 			GameMaster.s_Instance.GetWallet().WipeOut();
 			this.m_pTabLegal.SetSelected(false);
 			this.m_pTabIllegal.SetSelected(true);

@@ -125,7 +125,7 @@ public class Tutorial : MenuPage
         vLocalScale.y = GameMaster.s_Instance.GetViewHeight();
         m_FadePlate.transform.localScale = vLocalScale;
         m_FadePlate.AddComponent<SpriteRenderer>();
-        m_FadePlate.GetComponent<SpriteRenderer>().sprite = GameMaster.s_Instance.m_aGenBoxes[4];
+        m_FadePlate.GetComponent<SpriteRenderer>().sprite = GameMaster.s_Instance.m_aGenBoxes[(int)GameMaster.SPRITE_BOXES.SB_WHITE_CENTRE];
         m_FadePlate.GetComponent<SpriteRenderer>().flipY = true;
         m_FadePlate.GetComponent<SpriteRenderer>().sortingOrder = 5000;
         m_FadePlate.GetComponent<SpriteRenderer>().color = new Color(0, 0, 0, 0.5f);

@@ -342,7 +342,7 @@ public class Wallet
                     m_BillSpawnTimer = Random.Range(0.05f, 0.2f);
                     break;
                 case 1:
-                    suFlyingBill.m_vecPos.x = 144;
+                    suFlyingBill.m_vecPos.x = BillX;
                     suFlyingBill.m_vecPos.y = BillY;
                     suFlyingBill.m_Time = 1.0f;
                     suFlyingBill.m_vecVelocity = new Vector2(Random.Range(-10.0f, 10.0f), Random.Range(-25.0f, -15.0f)); 
@@ -371,7 +371,7 @@ public class Wallet
                     }
                     break;
                 case 3:
-                    suFlyingBill.m_vecPos.x = 144;
+                    suFlyingBill.m_vecPos.x = BillX;
                     suFlyingBill.m_vecPos.y = BillY;
                     suFlyingBill.m_vecVelocity = new Vector2( 0.0f, Random.Range(-1000.0f,-800.0f)); 
                     suFlyingBill.m_vecAcceleration.x = Random.Range(-700.0f,-650.0f);
