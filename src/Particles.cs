@@ -26,8 +26,8 @@ public class Particles : MonoBehaviour {
 		m_lParticles.Clear();
 
 		// Now find touch feedback parent and background
-		s_Background=GameObject.Find("Background");
-		s_HUD=GameObject.Find("HUD");
+		m_Background=GameObject.Find("Background");
+		m_HUD=GameObject.Find("HUD");
 
 		// Load overlay star sprites
 		m_aahHitStars=new Sprite[6][];
@@ -235,12 +235,12 @@ public class Particles : MonoBehaviour {
 		particle.gameObject.GetComponent<SpriteRenderer>().sortingOrder=560;
 
 		// Set as child of background
-		particle.gameObject.transform.parent=s_Background.transform;
-		Vector3 rotation=particle.gameObject.transform.localScale;
-		rotation.x=1.0f;
-		rotation.y=1.0f;
-		rotation.z=1.0f;
-		particle.gameObject.transform.localScale=rotation;
+		particle.gameObject.transform.parent=m_Background.transform;
+		Vector3 scale=particle.gameObject.transform.localScale;
+		scale.x=1.0f;
+		scale.y=1.0f;
+		scale.z=1.0f;
+		particle.gameObject.transform.localScale=scale;
 
 		// Set position
 		particle.gameObject.transform.localPosition=vPos+particle.velocity*Random.Range(0.0f,0.1f);
@@ -270,12 +270,12 @@ public class Particles : MonoBehaviour {
 			particle.gameObject.GetComponent<SpriteRenderer>().sortingOrder=1002;
 
 			// Set as child of background
-			particle.gameObject.transform.parent=(pParent!=null ? pParent : s_Background.transform);
-			Vector3 rotation=particle.gameObject.transform.localScale;
-			rotation.x=1.0f;
-			rotation.y=1.0f;
-			rotation.z=1.0f;
-			particle.gameObject.transform.localScale=rotation;
+			particle.gameObject.transform.parent=(pParent!=null ? pParent : m_Background.transform);
+			Vector3 scale=particle.gameObject.transform.localScale;
+			scale.x=1.0f;
+			scale.y=1.0f;
+			scale.z=1.0f;
+			particle.gameObject.transform.localScale=scale;
 
 			// Set position
 			particle.gameObject.transform.localPosition=vPos+particle.velocity*Random.Range(-0.25f,0.25f);
@@ -306,7 +306,7 @@ public class Particles : MonoBehaviour {
 			particle.gameObject.GetComponent<SpriteRenderer>().sortingOrder=5750;
 
 			// Set as child of background
-			particle.gameObject.transform.parent=(pParent!=null ? pParent : s_Background.transform);
+			particle.gameObject.transform.parent=(pParent!=null ? pParent : m_Background.transform);
 			// This uses the raw lifeTime of 1.5, which gives sin(1.5π) = -1 and a scale of 0. The
 			// smoke update overwrites it on the first frame.
 			float scale=0.75f+Mathf.Sin(particle.lifeTime*Mathf.PI)*0.75f;
@@ -352,7 +352,7 @@ public class Particles : MonoBehaviour {
 			particle.gameObject.GetComponent<SpriteRenderer>().enabled=false;
 
 			// Set as child of background
-			particle.gameObject.transform.parent=s_Background.transform;
+			particle.gameObject.transform.parent=m_Background.transform;
 			particle.gameObject.transform.localPosition=vPos;
 			scale=particle.gameObject.transform.localScale;
 			scale.x=scale.y=scale.z=1.0f;
@@ -376,7 +376,7 @@ public class Particles : MonoBehaviour {
 		particle.gameObject.GetComponent<SpriteRenderer>().sortingOrder=750;
 
 		// Set as child of background
-		particle.gameObject.transform.parent=s_Background.transform;
+		particle.gameObject.transform.parent=m_Background.transform;
 		particle.gameObject.transform.localPosition=vPos;
 		scale=particle.gameObject.transform.localScale;
 		scale.x=scale.y=scale.z=1.0f;
@@ -403,7 +403,7 @@ public class Particles : MonoBehaviour {
 		particle.gameObject.GetComponent<Text>().enabled=false;
 
 		// Set as child of HUD
-		particle.gameObject.transform.SetParent(s_HUD.transform);
+		particle.gameObject.transform.SetParent(m_HUD.transform);
 		particle.gameObject.transform.localPosition=vPos;
 		scale=particle.gameObject.transform.localScale;
 		scale.x=scale.z=1.0f;
@@ -433,7 +433,7 @@ public class Particles : MonoBehaviour {
 
 		// Instantiate particle
 		particle.gameObject=Instantiate((eType==eSpecialPassengerBehaviour.SPB_HOLD ? m_HoldFailIcon : (eType==eSpecialPassengerBehaviour.SPB_FIRST_CLASS ? m_FirstClassFailIcon : m_FlightCrewFailIcon)),vPos,Quaternion.identity);
-		particle.gameObject.transform.parent=s_Background.transform;
+		particle.gameObject.transform.parent=m_Background.transform;
 		particle.gameObject.GetComponent<SpriteRenderer>().sortingOrder=750;
 		particle.gameObject.transform.localPosition=vPos;
 
@@ -464,7 +464,7 @@ public class Particles : MonoBehaviour {
 
 			// Instantiate particle
 			particle.gameObject=Instantiate(m_Shield,particle.pos,Quaternion.identity);
-			particle.gameObject.transform.parent=s_Background.transform;
+			particle.gameObject.transform.parent=m_Background.transform;
 			particle.gameObject.GetComponent<SpriteRenderer>().sortingOrder=1048;
 			particle.gameObject.transform.localPosition=particle.pos;
 			scale=particle.gameObject.transform.localScale;
@@ -492,7 +492,7 @@ public class Particles : MonoBehaviour {
 
 				// Instantiate particle
 				particle.gameObject=Instantiate(m_Shield,particle.pos,Quaternion.identity);
-				particle.gameObject.transform.parent=s_Background.transform;
+				particle.gameObject.transform.parent=m_Background.transform;
 				particle.gameObject.GetComponent<SpriteRenderer>().sortingOrder=1050;
 				particle.gameObject.transform.localPosition=particle.pos;
 				scale=particle.gameObject.transform.localScale;
@@ -521,7 +521,7 @@ public class Particles : MonoBehaviour {
 
 			// Instantiate particle
 			particle.gameObject=Instantiate(m_Shield,particle.pos,Quaternion.identity);
-			particle.gameObject.transform.parent=s_Background.transform;
+			particle.gameObject.transform.parent=m_Background.transform;
 			particle.gameObject.GetComponent<SpriteRenderer>().sortingOrder=1050;
 			particle.gameObject.transform.localPosition=particle.pos;
 			scale=particle.gameObject.transform.localScale;
@@ -548,7 +548,7 @@ public class Particles : MonoBehaviour {
 
 			// Instantiate particle
 			particle.gameObject=Instantiate(m_Shield,vPos,Quaternion.identity);
-			particle.gameObject.transform.parent=s_Background.transform;
+			particle.gameObject.transform.parent=m_Background.transform;
 			particle.gameObject.GetComponent<SpriteRenderer>().sortingOrder=1050;
 			particle.gameObject.transform.localPosition=vPos;
 			scale=particle.gameObject.transform.localScale;
@@ -573,7 +573,7 @@ public class Particles : MonoBehaviour {
 
 				// Instantiate particle
 				particle.gameObject=Instantiate(m_ScannerSmoke,vPos,Quaternion.identity);
-				particle.gameObject.transform.parent=s_Background.transform;
+				particle.gameObject.transform.parent=m_Background.transform;
 				particle.gameObject.GetComponent<SpriteRenderer>().sortingOrder=1050;
 				particle.gameObject.transform.localPosition=vPos;
 				particle.gameObject.GetComponent<SpriteRenderer>().enabled=false;
@@ -602,7 +602,7 @@ public class Particles : MonoBehaviour {
 		particle.holdTime=(GameMaster.s_Instance.GetSimulatorMode() ? 0.3f : 0.5f);
 
 		particle.gameObject=Instantiate(m_ShieldPieceLeft,vPos,Quaternion.identity);
-		particle.gameObject.transform.parent=s_Background.transform;
+		particle.gameObject.transform.parent=m_Background.transform;
 		particle.gameObject.GetComponent<SpriteRenderer>().sortingOrder=1052;
 		particle.gameObject.transform.localPosition=vPos;
 		particle.gameObject.GetComponent<SpriteRenderer>().enabled=false;
@@ -626,7 +626,7 @@ public class Particles : MonoBehaviour {
 		particle.holdTime=(GameMaster.s_Instance.GetSimulatorMode() ? 0.3f: 0.5f);
 
 		particle.gameObject=Instantiate(m_ShieldPieceRight,vPos,Quaternion.identity);
-		particle.gameObject.transform.parent=s_Background.transform;
+		particle.gameObject.transform.parent=m_Background.transform;
 		particle.gameObject.GetComponent<SpriteRenderer>().sortingOrder=1052;
 		particle.gameObject.transform.localPosition=vPos;
 		particle.gameObject.GetComponent<SpriteRenderer>().enabled=false;
@@ -655,7 +655,7 @@ public class Particles : MonoBehaviour {
 			particle.holdTime=0.3f;
 
 			particle.gameObject=Instantiate(m_ShieldPieceRight,vPos,Quaternion.identity);
-			particle.gameObject.transform.parent=s_Background.transform;
+			particle.gameObject.transform.parent=m_Background.transform;
 			// Sorted just above the backdrop at 1048 and below the stars and pieces.
 			particle.gameObject.GetComponent<SpriteRenderer>().sortingOrder=1049;
 			particle.gameObject.transform.localPosition=vPos;
@@ -687,7 +687,7 @@ public class Particles : MonoBehaviour {
 		particle.gameObject=Instantiate(m_ScoreParticle,vPos,Quaternion.identity);
 		particle.gameObject.GetComponent<Text>().text=sScore;
 		particle.gameObject.GetComponent<Text>().enabled=false;
-		particle.gameObject.transform.SetParent(s_HUD.transform);
+		particle.gameObject.transform.SetParent(m_HUD.transform);
 		particle.gameObject.transform.localPosition=vPos;
 		Vector3 scale=particle.gameObject.transform.localScale;
 		scale.x=scale.z=1.0f;
@@ -713,8 +713,8 @@ public class Particles : MonoBehaviour {
 	public GameObject m_ShieldPieceRight;
 	public GameObject m_ScoreParticle;
 	public Sprite[][] m_aahHitStars;
-	private GameObject s_Background=null;
-	private GameObject s_HUD=null;
+	private GameObject m_Background=null;
+	private GameObject m_HUD=null;
 	private Sprite m_hShieldLeft=null;
 	private Sprite m_hShieldRight=null;
 	private Sprite m_hSimShieldLeft=null;
