@@ -120,19 +120,19 @@ public class SimLogBookMenu : MenuPage
 
 	public override bool OnInit()
 	{
-		int num = GameMaster.s_Instance.GetViewWidth() >> 1;
-		int num2 = GameMaster.s_Instance.GetViewHeight() >> 1;
-		Vector3 v = default(Vector3);
+		int centerX = GameMaster.s_Instance.GetViewWidth() >> 1;
+		int centerY = GameMaster.s_Instance.GetViewHeight() >> 1;
+		Vector3 v = new Vector3();
 		this.m_FadePlate = GameObject.Find("SimLogBookMenuFadePlate");
-		v.x = (float)num;
-		v.y = (float)num2;
+		v.x = centerX;
+		v.y = centerY;
 		this.m_FadePlate.transform.localPosition = v;
-		v.x = (float)GameMaster.s_Instance.GetViewWidth();
-		v.y = (float)GameMaster.s_Instance.GetViewHeight();
+		v.x = GameMaster.s_Instance.GetViewWidth();
+		v.y = GameMaster.s_Instance.GetViewHeight();
 		this.m_FadePlate.transform.localScale = v;
 		this.m_Plate = GameObject.Find("SimLogBookMenu");
 		GameObject gameObject = GameObject.Find("SimLogBookMenu/Header");
-		v.x = (float)num;
+		v.x = centerX;
 		v.y = gameObject.GetComponent<SpriteRenderer>().sprite.rect.height * 0.5f;
 		gameObject.transform.localPosition = v;
 		v.y = gameObject.GetComponent<SpriteRenderer>().sprite.rect.height;
@@ -140,42 +140,42 @@ public class SimLogBookMenu : MenuPage
 		v.y += gameObject.GetComponent<SpriteRenderer>().sprite.rect.height * 0.5f;
 		gameObject.transform.localPosition = v;
 		gameObject = GameObject.Find("SimLogBookMenu/Title");
-		v.x = (float)num;
+		v.x = centerX;
 		v.y = 26f;
 		gameObject.transform.localPosition = v;
 		gameObject = GameObject.Find("SimLogBookMenu/Bg");
-		v.x = (float)num;
-		v.y = (float)num2;
+		v.x = centerX;
+		v.y = centerY;
 		gameObject.transform.localPosition = v;
 		v.x = 1f;
-		v.y = (float)GameMaster.s_Instance.GetViewHeight() / gameObject.GetComponent<SpriteRenderer>().sprite.rect.height;
+		v.y = GameMaster.s_Instance.GetViewHeight() / gameObject.GetComponent<SpriteRenderer>().sprite.rect.height;
 		gameObject.transform.localScale = v;
 		gameObject = GameObject.Find("SimLogBookMenu/FadeBar");
-		v.x = (float)num;
+		v.x = centerX;
 		v.y = 160f + gameObject.GetComponent<SpriteRenderer>().sprite.rect.height * 0.5f;
 		gameObject.transform.localPosition = v;
 		v.y = 1f;
 		v.x = 620f / gameObject.GetComponent<SpriteRenderer>().sprite.rect.width;
 		gameObject.transform.localScale = v;
 		this.m_NewLegal = GameObject.Find("SimLogBookMenu/NewLegalBadge");
-		v.x = (float)num + this.m_NewLegal.GetComponent<SpriteRenderer>().sprite.rect.width * 0.5f;
+		v.x = centerX + this.m_NewLegal.GetComponent<SpriteRenderer>().sprite.rect.width * 0.5f;
 		v.y = 100f + this.m_NewLegal.GetComponent<SpriteRenderer>().sprite.rect.height * 0.5f;
 		this.m_NewLegal.transform.localPosition = v;
 		this.m_NewIllegal = GameObject.Find("SimLogBookMenu/NewIllegalBadge");
-		v.x = (float)num - 320f + this.m_NewIllegal.GetComponent<SpriteRenderer>().sprite.rect.width * 0.5f;
+		v.x = centerX - 320f + this.m_NewIllegal.GetComponent<SpriteRenderer>().sprite.rect.width * 0.5f;
 		v.y = 100f + this.m_NewIllegal.GetComponent<SpriteRenderer>().sprite.rect.height * 0.5f;
 		this.m_NewIllegal.transform.localPosition = v;
 		// Close button at the top right; the two tabs split the bar at x = centre ± 158, each 316
 		// px wide.
 		int y = 50;
-		MenuItemBaseData mid = new MenuItemBaseData((int)SimLogBookMenu.eItemID.IID_CLOSE, GameMaster.s_Instance.m_aGenBoxes[0], MenuPage.s_White, false, num + 272, y, 0, 0, 163, 4250);
-		MenuItemBaseData mid2 = new MenuItemBaseData((int)SimLogBookMenu.eItemID.IID_TAB_LEGAL, (string)null, MenuPage.s_White, false, num + 158, 129, 316, 62, 164, 4250);
-		MenuItemBaseData mid3 = new MenuItemBaseData((int)SimLogBookMenu.eItemID.IID_TAB_ILLEGAL, (string)null, MenuPage.s_White, false, num - 158, 129, 316, 62, 165, 4250);
-		base.AddMenuItem(new MenuButtonItem(), mid);
-		this.m_pTabLegal = base.AddMenuItem(new MenuButtonItem(), mid2);
+		MenuItemBaseData closeData = new MenuItemBaseData((int)SimLogBookMenu.eItemID.IID_CLOSE, GameMaster.s_Instance.m_aGenBoxes[0], MenuPage.s_White, false, centerX + 272, y, 0, 0, 163, 4250);
+		MenuItemBaseData legalTabData = new MenuItemBaseData((int)SimLogBookMenu.eItemID.IID_TAB_LEGAL, (string)null, MenuPage.s_White, false, centerX + 158, 129, 316, 62, 164, 4250);
+		MenuItemBaseData illegalTabData = new MenuItemBaseData((int)SimLogBookMenu.eItemID.IID_TAB_ILLEGAL, (string)null, MenuPage.s_White, false, centerX - 158, 129, 316, 62, 165, 4250);
+		base.AddMenuItem(new MenuButtonItem(), closeData);
+		this.m_pTabLegal = base.AddMenuItem(new MenuButtonItem(), legalTabData);
 		this.m_pTabLegal.SetSelectedGfx(GameMaster.s_Instance.m_aGenBoxes[5]);
 		this.m_pTabLegal.SetSelected(false);
-		this.m_pTabIllegal = base.AddMenuItem(new MenuButtonItem(), mid3);
+		this.m_pTabIllegal = base.AddMenuItem(new MenuButtonItem(), illegalTabData);
 		this.m_pTabIllegal.SetSelectedGfx(GameMaster.s_Instance.m_aGenBoxes[6]);
 		this.m_pTabIllegal.SetSelected(true);
 		for (int i = 0; i < 10; i++)
@@ -260,16 +260,16 @@ public class SimLogBookMenu : MenuPage
 				{
 					// Offset is applied per event from the previous position, then clamped to
 					// [m_MaxScroll, 0].
-					int num = (int)touchEvent.m_pos.y - this.m_StartDragY;
+					int yDelta = (int)touchEvent.m_pos.y - this.m_StartDragY;
 					this.m_StartDragY = (int)touchEvent.m_pos.y;
-					this.m_ScrollTop += (float)num;
+					this.m_ScrollTop += yDelta;
 					if (this.m_ScrollTop > 0f)
 					{
 						this.m_ScrollTop = 0f;
 					}
-					if (this.m_ScrollTop < (float)this.m_MaxScroll)
+					if (this.m_ScrollTop < this.m_MaxScroll)
 					{
-						this.m_ScrollTop = (float)this.m_MaxScroll;
+						this.m_ScrollTop = this.m_MaxScroll;
 					}
 				}
 				if (touchEvent.m_event == eTouchEvent.TE_CANCEL || touchEvent.m_event == eTouchEvent.TE_END)
@@ -293,9 +293,9 @@ public class SimLogBookMenu : MenuPage
 			{
 				this.m_ScrollTop = 0f;
 			}
-			if (this.m_ScrollTop < (float)this.m_MaxScroll)
+			if (this.m_ScrollTop < this.m_MaxScroll)
 			{
-				this.m_ScrollTop = (float)this.m_MaxScroll;
+				this.m_ScrollTop = this.m_MaxScroll;
 			}
 			this.m_ScrollSpeed *= 0.95f;
 		}
@@ -303,7 +303,7 @@ public class SimLogBookMenu : MenuPage
 		{
 			// Samples the drag distance since the last tick as pixels per second; averaging up to
 			// eight smooths jitter into the fling speed.
-			this.m_aScrollSpeedAcc[this.m_iSampleIndex] = (float)(this.m_StartDragY - this.m_LastTickDragY) / fTimeStep;
+			this.m_aScrollSpeedAcc[this.m_iSampleIndex] = (this.m_StartDragY - this.m_LastTickDragY) / fTimeStep;
 			this.m_iSampleIndex = (this.m_iSampleIndex + 1 & 7);
 			if (this.m_nSamples < 8)
 			{
@@ -314,7 +314,7 @@ public class SimLogBookMenu : MenuPage
 			{
 				this.m_ScrollSpeed += this.m_aScrollSpeedAcc[i];
 			}
-			this.m_ScrollSpeed /= (float)this.m_nSamples;
+			this.m_ScrollSpeed /= this.m_nSamples;
 			this.m_LastTickDragY = this.m_StartDragY;
 		}
 		base.OnTick(fTimeStep);
@@ -328,24 +328,24 @@ public class SimLogBookMenu : MenuPage
 	private void Render()
 	{
 		bool bActive = false;
-		int num = 210;
-		int num2 = num + (int)this.m_ScrollTop;
+		int listTop = 210;
+		int rowY = listTop + (int)this.m_ScrollTop;
 		int viewHeight = GameMaster.s_Instance.GetViewHeight();
-		int num3 = GameMaster.s_Instance.GetViewWidth() >> 1;
+		int centerX = GameMaster.s_Instance.GetViewWidth() >> 1;
 		LogBook logBook = GameMaster.s_Instance.GetLogBook();
-		int num4 = 0;
+		int nRows = 0;
 		for (int i = logBook.GetNumEntries() - 1; i >= 0; i--)
 		{
-			if (num2 >= viewHeight)
+			if (rowY >= viewHeight)
 			{
 				break;
 			}
-			if (num4 >= 10)
+			if (nRows >= 10)
 			{
 				break;
 			}
 			sLogEntry entry = logBook.GetEntry(i);
-			sBaggageItemDefinition sBaggageItemDefinition = null;
+			sBaggageItemDefinition itemDef = null;
 			Color color = MenuPage.s_White;
 			Sprite sprite = null;
 			switch (entry.m_Type)
@@ -353,8 +353,8 @@ public class SimLogBookMenu : MenuPage
 			case eLogEntryType.LET_LEGAL:
 				if (this.m_Tab == SimLogBookMenu.eItemID.IID_TAB_LEGAL)
 				{
-					sBaggageItemDefinition = BaggageItem.GetOkItemDef((int)entry.m_ItemId);
-					sprite = sBaggageItemDefinition.m_ahBoxes[0];
+					itemDef = BaggageItem.GetOkItemDef(entry.m_ItemId);
+					sprite = itemDef.m_ahBoxes[0];
 					color = this.m_HalfGreen;
 				}
 				// The allowed-tab badge lights for any new allowed entry, even while the
@@ -367,72 +367,72 @@ public class SimLogBookMenu : MenuPage
 			case eLogEntryType.LET_ILLEGAL:
 				if (this.m_Tab == SimLogBookMenu.eItemID.IID_TAB_ILLEGAL)
 				{
-					sBaggageItemDefinition = BaggageItem.GetIllegalItemDef((int)entry.m_ItemId);
-					sprite = sBaggageItemDefinition.m_ahBoxes[0];
+					itemDef = BaggageItem.GetIllegalItemDef(entry.m_ItemId);
+					sprite = itemDef.m_ahBoxes[0];
 					color = this.m_HalfRed;
 				}
 				break;
 			}
-			if (sBaggageItemDefinition != null)
+			if (itemDef != null)
 			{
 				// A row is skipped only if its whole height (sprite + 16 + 32 + 64) ends above the
 				// top; otherwise it is drawn partly clipped.
-				if (num2 + (int)sprite.rect.height + 16 + 32 + 64 <= num)
+				if (rowY + (int)sprite.rect.height + 16 + 32 + 64 <= listTop)
 				{
-					num2 += (int)sprite.rect.height + 16 + 32 + 64;
+					rowY += (int)sprite.rect.height + 16 + 32 + 64;
 				}
 				else
 				{
-					Vector3 localPosition = this.m_aItems[num4].m_Plate.transform.localPosition;
-					localPosition.x = (float)num3;
-					localPosition.y = (float)num2;
-					this.m_aItems[num4].m_Plate.transform.localPosition = localPosition;
+					Vector3 localPosition = this.m_aItems[nRows].m_Plate.transform.localPosition;
+					localPosition.x = centerX;
+					localPosition.y = rowY;
+					this.m_aItems[nRows].m_Plate.transform.localPosition = localPosition;
 					for (int j = 0; j < 4; j++)
 					{
-						if (j < sBaggageItemDefinition.m_nLayers)
+						if (j < itemDef.m_nLayers)
 						{
-							this.m_aItems[num4].m_ItemLayers[j].GetComponent<SpriteRenderer>().color = GameMaster.s_Instance.GetScanner().GetMaterialColor(sBaggageItemDefinition.m_aMaterials[j]);
-							this.m_aItems[num4].m_ItemLayers[j].GetComponent<SpriteRenderer>().sprite = sBaggageItemDefinition.m_ahBoxes[j];
+							this.m_aItems[nRows].m_ItemLayers[j].GetComponent<SpriteRenderer>().color = GameMaster.s_Instance.GetScanner().GetMaterialColor(itemDef.m_aMaterials[j]);
+							this.m_aItems[nRows].m_ItemLayers[j].GetComponent<SpriteRenderer>().sprite = itemDef.m_ahBoxes[j];
 							localPosition.x = 0f;
-							localPosition.y = (float)((int)sprite.rect.height) * 0.5f;
-							this.m_aItems[num4].m_ItemLayers[j].transform.localPosition = localPosition;
-							this.m_aItems[num4].m_ItemLayers[j].GetComponent<SpriteRenderer>().enabled = true;
+							localPosition.y = (int)sprite.rect.height * 0.5f;
+							this.m_aItems[nRows].m_ItemLayers[j].transform.localPosition = localPosition;
+							this.m_aItems[nRows].m_ItemLayers[j].GetComponent<SpriteRenderer>().enabled = true;
 						}
 						else
 						{
-							this.m_aItems[num4].m_ItemLayers[j].GetComponent<SpriteRenderer>().enabled = false;
+							this.m_aItems[nRows].m_ItemLayers[j].GetComponent<SpriteRenderer>().enabled = false;
 						}
 					}
-					this.m_aItems[num4].m_NewBadge.GetComponent<SpriteRenderer>().enabled = entry.m_bIsNew;
+					this.m_aItems[nRows].m_NewBadge.GetComponent<SpriteRenderer>().enabled = entry.m_bIsNew;
 					// Advances by sprite + 8 + 64 + 40, which is the same total as the skip test
 					// above, keeping skipped and drawn rows aligned.
-					num2 += (int)sprite.rect.height + 8;
-					if (sBaggageItemDefinition.m_pszName != null)
+					rowY += (int)sprite.rect.height + 8;
+					if (itemDef.m_pszName != null)
 					{
 						localPosition.x = 0f;
-						localPosition.y = (float)((int)sprite.rect.height + 8);
-						this.m_aItems[num4].m_Description.GetComponent<Text>().text = sBaggageItemDefinition.m_pszName;
-						this.m_aItems[num4].m_Description.GetComponent<Text>().color = color;
-						this.m_aItems[num4].m_Description.GetComponent<Text>().enabled = true;
-						this.m_aItems[num4].m_Description.transform.localPosition = localPosition;
+						localPosition.y = (int)sprite.rect.height + 8;
+						this.m_aItems[nRows].m_Description.GetComponent<Text>().text = itemDef.m_pszName;
+						this.m_aItems[nRows].m_Description.GetComponent<Text>().color = color;
+						this.m_aItems[nRows].m_Description.GetComponent<Text>().enabled = true;
+						this.m_aItems[nRows].m_Description.transform.localPosition = localPosition;
 					}
 					else
 					{
-						this.m_aItems[num4].m_Description.GetComponent<Text>().enabled = false;
+						this.m_aItems[nRows].m_Description.GetComponent<Text>().enabled = false;
 					}
-					num2 += 64;
+					rowY += 64;
 					localPosition.x = 0f;
-					localPosition.y = (float)((int)sprite.rect.height + 8 + 64);
-					this.m_aItems[num4].m_Divider.transform.localPosition = localPosition;
-					num2 += 40;
-					this.m_aItems[num4++].m_Plate.SetActive(true);
+					localPosition.y = (int)sprite.rect.height + 8 + 64;
+					this.m_aItems[nRows].m_Divider.transform.localPosition = localPosition;
+					rowY += 40;
+					this.m_aItems[nRows++].m_Plate.SetActive(true);
 				}
 			}
 		}
 		// Hides unused pooled rows so rows from a previous frame or the other tab don't linger.
-		while (num4 < 10)
+		while (nRows < 10)
 		{
-			this.m_aItems[num4++].m_Plate.SetActive(false);
+			this.m_aItems[nRows++].m_Plate.SetActive(false);
 		}
 		// Rows past the view are not reached above, so their new allowed entries are found here.
 		for (int k = 0; k < logBook.GetNumEntries(); k++)
@@ -451,10 +451,10 @@ public class SimLogBookMenu : MenuPage
 	{
 		GameMaster instance = GameMaster.s_Instance;
 		sGameDay currentSimGameDay = instance.GetCurrentSimGameDay();
-		bool flag = false;
+		bool bNewItems = false;
 		if (instance.isAssessmentLevel())
 		{
-			for (int i = 0; i < (int)Baggage.GetAssessmentLevelIllegalItems(); i++)
+			for (int i = 0; i < Baggage.GetAssessmentLevelIllegalItems(); i++)
 			{
 				// Id 0 marks an empty assessment slot for prohibited items and is skipped.
 				if (Baggage.GetAssessmentLevelIllegalItemId(i) != 0)
@@ -462,16 +462,16 @@ public class SimLogBookMenu : MenuPage
 					sBaggageItemDefinition illegalItemDef = BaggageItem.GetIllegalItemDef(Baggage.GetAssessmentLevelIllegalItemId(i));
 					if (instance.GetLogBook().AddEntry(illegalItemDef.m_Id, eLogEntryType.LET_ILLEGAL, illegalItemDef.m_ahBoxes[0]))
 					{
-						flag = true;
+						bNewItems = true;
 					}
 				}
 			}
-			for (int j = 0; j < (int)Baggage.GetAssessmentLevelLegalItems(); j++)
+			for (int j = 0; j < Baggage.GetAssessmentLevelLegalItems(); j++)
 			{
 				sBaggageItemDefinition okItemDef = BaggageItem.GetOkItemDef(Baggage.GetAssessmentLevelLegalItemId(j));
 				if (instance.GetLogBook().AddEntry(okItemDef.m_Id, eLogEntryType.LET_LEGAL, okItemDef.m_ahBoxes[0]))
 				{
-					flag = true;
+					bNewItems = true;
 				}
 			}
 		}
@@ -480,25 +480,25 @@ public class SimLogBookMenu : MenuPage
 			// Three item groups per day, each with its own count of prohibited and allowed items.
 			for (int k = 0; k < 3; k++)
 			{
-				for (int l = 0; l < (int)currentSimGameDay.m_aMaxIllegalItems[k]; l++)
+				for (int l = 0; l < currentSimGameDay.m_aMaxIllegalItems[k]; l++)
 				{
-					sBaggageItemDefinition illegalItemDef2 = BaggageItem.GetIllegalItemDef((int)Baggage.GetIllegalItemId(k, l));
-					if (instance.GetLogBook().AddEntry(illegalItemDef2.m_Id, eLogEntryType.LET_ILLEGAL, illegalItemDef2.m_ahBoxes[0]))
+					sBaggageItemDefinition illegalItemDef = BaggageItem.GetIllegalItemDef(Baggage.GetIllegalItemId(k, l));
+					if (instance.GetLogBook().AddEntry(illegalItemDef.m_Id, eLogEntryType.LET_ILLEGAL, illegalItemDef.m_ahBoxes[0]))
 					{
-						flag = true;
+						bNewItems = true;
 					}
 				}
-				for (int m = 0; m < (int)currentSimGameDay.m_aMaxLegalItems[k]; m++)
+				for (int m = 0; m < currentSimGameDay.m_aMaxLegalItems[k]; m++)
 				{
-					sBaggageItemDefinition okItemDef2 = BaggageItem.GetOkItemDef((int)Baggage.GetLegalItemId(k, m));
-					if (instance.GetLogBook().AddEntry(okItemDef2.m_Id, eLogEntryType.LET_LEGAL, okItemDef2.m_ahBoxes[0]))
+					sBaggageItemDefinition okItemDef = BaggageItem.GetOkItemDef(Baggage.GetLegalItemId(k, m));
+					if (instance.GetLogBook().AddEntry(okItemDef.m_Id, eLogEntryType.LET_LEGAL, okItemDef.m_ahBoxes[0]))
 					{
-						flag = true;
+						bNewItems = true;
 					}
 				}
 			}
 		}
-		if (flag)
+		if (bNewItems)
 		{
 			instance.Pause(true);
 			this.m_Manager.SetOverlayPage(SimLogBookMenu.s_Instance);
@@ -516,14 +516,14 @@ public class SimLogBookMenu : MenuPage
 		sGameDay simGameDay = instance.GetSimGameDay(0, 0);
 		for (int i = 0; i < 3; i++)
 		{
-			for (int j = 0; j < (int)simGameDay.m_aMaxIllegalItems[i]; j++)
+			for (int j = 0; j < simGameDay.m_aMaxIllegalItems[i]; j++)
 			{
-				sBaggageItemDefinition illegalItemDef = BaggageItem.GetIllegalItemDef((int)Baggage.GetIllegalItemId(i, j));
+				sBaggageItemDefinition illegalItemDef = BaggageItem.GetIllegalItemDef(Baggage.GetIllegalItemId(i, j));
 				instance.GetLogBook().AddEntry(illegalItemDef.m_Id, eLogEntryType.LET_ILLEGAL, illegalItemDef.m_ahBoxes[0]);
 			}
-			for (int k = 0; k < (int)simGameDay.m_aMaxLegalItems[i]; k++)
+			for (int k = 0; k < simGameDay.m_aMaxLegalItems[i]; k++)
 			{
-				sBaggageItemDefinition okItemDef = BaggageItem.GetOkItemDef((int)Baggage.GetLegalItemId(i, k));
+				sBaggageItemDefinition okItemDef = BaggageItem.GetOkItemDef(Baggage.GetLegalItemId(i, k));
 				instance.GetLogBook().AddEntry(okItemDef.m_Id, eLogEntryType.LET_LEGAL, okItemDef.m_ahBoxes[0]);
 			}
 		}
@@ -551,14 +551,14 @@ public class SimLogBookMenu : MenuPage
 	public override void SetWipeIn(float fTime)
 	{
 		Vector3 localPosition = this.m_Plate.transform.localPosition;
-		localPosition.y = (float)GameMaster.s_Instance.GetViewHeight() * fTime;
+		localPosition.y = GameMaster.s_Instance.GetViewHeight() * fTime;
 		this.m_Plate.transform.localPosition = localPosition;
 	}
 
 	public override void SetWipeOut(float fTime)
 	{
 		Vector3 localPosition = this.m_Plate.transform.localPosition;
-		localPosition.y = (float)GameMaster.s_Instance.GetViewHeight() * fTime;
+		localPosition.y = GameMaster.s_Instance.GetViewHeight() * fTime;
 		this.m_Plate.transform.localPosition = localPosition;
 	}
 }
