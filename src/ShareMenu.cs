@@ -118,8 +118,8 @@ public class ShareMenu : MenuPage
 		l.x = c;
 		// The header's top edge sits at r - 456, so its centre is half its sprite height further
 		// down.
-		float bottom = r - 456;
-		l.y = bottom + m_Header.GetComponent<SpriteRenderer>().sprite.rect.height * 0.5f;
+		float headerTop = r - 456;
+		l.y = headerTop + m_Header.GetComponent<SpriteRenderer>().sprite.rect.height * 0.5f;
 		m_Header.transform.localPosition = l;
 
 		m_Footer = new GameObject("Footer");
@@ -132,8 +132,8 @@ public class ShareMenu : MenuPage
 		l.x = c;
 		// The footer's top edge sits at r + 344, the same line the continue button is placed
 		// against.
-		float top = r + 376 - 32;
-		l.y = top + m_Footer.GetComponent<SpriteRenderer>().sprite.rect.height * 0.5f;
+		float footerTop = r + 376 - 32;
+		l.y = footerTop + m_Footer.GetComponent<SpriteRenderer>().sprite.rect.height * 0.5f;
 		m_Footer.transform.localPosition = l;
 
 		m_Body = new GameObject("Body");
@@ -471,16 +471,16 @@ public class ShareMenu : MenuPage
 		// The continue button sits 40 above the footer's top edge. The last two arguments of each
 		// item are pairs of sort order and data; share buttons pass 46 and 47 where the others
 		// pass 0.
-		MenuItemBaseData id = new MenuItemBaseData((int)eItemID.IID_QUIT, "menu/menu_continue_button", MenuPage.s_White, false, c, r + 376 - 40 - 32, 0, 0, 0, 3050);
-		MenuItemBaseData ishp = new MenuItemBaseData((int)eItemID.IID_SHARE, "menu/menu_sharebutton", MenuPage.s_White, false, c, r - 170, 0, 0, 46, 3050);
-		MenuItemBaseData iphp = new MenuItemBaseData((int)eItemID.IID_BAG_OF_THE_DAY, "menu/menu_sharebutton", MenuPage.s_White, false, c, r + 190, 0, 0, 47, 3050);
+		MenuItemBaseData iContinue = new MenuItemBaseData((int)eItemID.IID_QUIT, "menu/menu_continue_button", MenuPage.s_White, false, c, r + 376 - 40 - 32, 0, 0, 0, 3050);
+		MenuItemBaseData iShareReport = new MenuItemBaseData((int)eItemID.IID_SHARE, "menu/menu_sharebutton", MenuPage.s_White, false, c, r - 170, 0, 0, 46, 3050);
+		MenuItemBaseData iShareBag = new MenuItemBaseData((int)eItemID.IID_BAG_OF_THE_DAY, "menu/menu_sharebutton", MenuPage.s_White, false, c, r + 190, 0, 0, 47, 3050);
 		// The upload and cancel buttons sit 150 either side of centre, at the same height as the
 		// centre of their dark strip.
 		MenuItemBaseData iFBUpload = new MenuItemBaseData((int)eItemID.IID_FB_UPLOAD, "menu/menu_fbupload", MenuPage.s_White, false, c - 150, GameMaster.s_Instance.GetViewHeight() - 64, 0, 0, 0, 8050);
 		MenuItemBaseData iFBCancel = new MenuItemBaseData((int)eItemID.IID_FB_CANCEL, "menu/menu_fbcancel", MenuPage.s_White, false, c + 150, GameMaster.s_Instance.GetViewHeight() - 64, 0, 0, 0, 8050);
-		m_pContinueButton = AddMenuItem(new MenuButtonItem(), id);
-		m_pShareButton1 = AddMenuItem(new MenuButtonItem(), ishp);
-		m_pShareButton2 = AddMenuItem(new MenuButtonItem(), iphp);
+		m_pContinueButton = AddMenuItem(new MenuButtonItem(), iContinue);
+		m_pShareButton1 = AddMenuItem(new MenuButtonItem(), iShareReport);
+		m_pShareButton2 = AddMenuItem(new MenuButtonItem(), iShareBag);
 		m_pFBUploadButton = AddMenuItem(new MenuButtonItem(), iFBUpload);
 		m_pFBCancelUploadButton = AddMenuItem(new MenuButtonItem(), iFBCancel);
 
@@ -692,9 +692,9 @@ public class ShareMenu : MenuPage
 		if (GameMaster.s_Instance.GetBagOfTheDay () != null) {
 			GameMaster.s_Instance.GetBagOfTheDay ().CreateLayers ();
 			GameMaster.s_Instance.GetBagOfTheDay ().RenderInMenu (m_Bag.transform, 0, 0, 1.0f);
-			BaggageItem i = GameMaster.s_Instance.GetBagOfTheDay ().GetIllegalItem ();
+			BaggageItem item = GameMaster.s_Instance.GetBagOfTheDay ().GetIllegalItem ();
 			// Rare items are named without "the", e.g. "Can you find\nX?".
-			m_BagOfTheDayCaption.GetComponent<Text>().text = (i.isRare()?"Can you find\n":"Can you find the\n") + i.GetItemDefinition().m_pszName + "?";
+			m_BagOfTheDayCaption.GetComponent<Text>().text = (item.isRare()?"Can you find\n":"Can you find the\n") + item.GetItemDefinition().m_pszName + "?";
 			Vector3 l;
 			l = m_Bag.transform.localPosition;
 			l.x = GameMaster.s_Instance.GetViewCenter ().x;
