@@ -168,7 +168,7 @@ public class IFFReader
 			uint typeID = ((v1 << 24) | (v2 << 16) | (v3 << 8) | (v4));
 
 			bool st = this.OnSetFileType(typeID);
-			return (st && (chunkId == 0x464F524Du /* 'FORM' */))?true:false;
+			return st && (chunkId == 0x464F524Du /* 'FORM' */);
 		}
 		else
 		{

@@ -482,7 +482,7 @@ public class SimFlashChallenge : MenuPage {
 
                         // Each record stores whether the item was illegal so the results page can
                         // list it.
-                        m_aItemsProcessed[m_nItemsProcessed].m_bIllegal = (m_pCurrentItem.m_Type == eLogEntryType.LET_LEGAL) ? false : true;
+                        m_aItemsProcessed[m_nItemsProcessed].m_bIllegal = (m_pCurrentItem.m_Type != eLogEntryType.LET_LEGAL);
                         m_aItemsProcessed[m_nItemsProcessed].m_ItemId = m_pCurrentItem.m_ItemId;
 
                         for (int i = 0; i < pDef.m_nLayers; ++i) {
@@ -659,7 +659,7 @@ public class SimFlashChallenge : MenuPage {
                                     // The record for the next slot is filled in only when another
                                     // item is coming.
                                     m_aItemsProcessed[m_nItemsProcessed].m_fMoveInTime = m_fGameTime - m_fTimer;
-                                    m_aItemsProcessed[m_nItemsProcessed].m_bIllegal = (m_pCurrentItem.m_Type == eLogEntryType.LET_LEGAL) ? false : true;
+                                    m_aItemsProcessed[m_nItemsProcessed].m_bIllegal = (m_pCurrentItem.m_Type != eLogEntryType.LET_LEGAL);
                                     m_aItemsProcessed[m_nItemsProcessed].m_ItemId = m_pCurrentItem.m_ItemId;
                                 }
                             }
@@ -742,7 +742,7 @@ public class SimFlashChallenge : MenuPage {
                         }
 
                         // The bill graphic shows only while the displayed amount is positive.
-                        m_Bill.SetActive(!((GameMaster.s_Instance.GetWallet().GetAwardState() == eAwardBucksState.ABS_WAIT_COUNT) && (GameMaster.s_Instance.GetWallet().GetAwardTimer() < 0.0f)) && (pBucks > 0) ? true : false);
+                        m_Bill.SetActive(!((GameMaster.s_Instance.GetWallet().GetAwardState() == eAwardBucksState.ABS_WAIT_COUNT) && (GameMaster.s_Instance.GetWallet().GetAwardTimer() < 0.0f)) && (pBucks > 0));
                         m_BucksText.SetActive(true);
                         // The amount is shown in black when zero, green when positive and red when
                         // negative. N0 adds thousands separators.
