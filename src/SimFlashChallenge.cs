@@ -93,32 +93,32 @@ public class SimFlashChallenge : MenuPage {
 
 
 
-        Vector3	vScale = GameMaster.s_Instance.GetViewCenter();
+        Vector3	vPos = GameMaster.s_Instance.GetViewCenter();
         GameObject pObj = GameObject.Find("SimFlashChallenge/Bg");
-        pObj.transform.localPosition = vScale;
+        pObj.transform.localPosition = vPos;
 
-        vScale.x = GameMaster.s_Instance.GetViewWidth();
-        vScale.y = GameMaster.s_Instance.GetViewHeight();
-        pObj.transform.localScale = vScale;
+        vPos.x = GameMaster.s_Instance.GetViewWidth();
+        vPos.y = GameMaster.s_Instance.GetViewHeight();
+        pObj.transform.localScale = vPos;
 
         pObj = GameObject.Find("SimFlashChallenge/WhiteBoard");
-        vScale.x = GameMaster.s_Instance.GetViewWidth();
-        vScale.y = 830;
-        pObj.transform.localScale = vScale;
-        vScale.x = pCenterX;
-        vScale.y = pCenterY - 15;
-        pObj.transform.localPosition = vScale;
+        vPos.x = GameMaster.s_Instance.GetViewWidth();
+        vPos.y = 830;
+        pObj.transform.localScale = vPos;
+        vPos.x = pCenterX;
+        vPos.y = pCenterY - 15;
+        pObj.transform.localPosition = vPos;
 
-        vScale.x = pCenterX;
+        vPos.x = pCenterX;
         m_AllowedArea = GameObject.Find("SimFlashChallenge/Allowed");
-        m_AllowedArea.transform.localPosition = vScale;
+        m_AllowedArea.transform.localPosition = vPos;
         m_ProhibitedArea = GameObject.Find("SimFlashChallenge/Prohibited");
-        m_ProhibitedArea.transform.localPosition = vScale;
+        m_ProhibitedArea.transform.localPosition = vPos;
 
         m_Intro = GameObject.Find("SimFlashChallenge/Intro");
-        vScale.x = pCenterX;
-        vScale.y = pCenterY - 170;
-        m_Intro.transform.localPosition = vScale;
+        vPos.x = pCenterX;
+        vPos.y = pCenterY - 170;
+        m_Intro.transform.localPosition = vPos;
 
         m_Item = GameObject.Find("SimFlashChallenge/Item");
         for (int i = 0; i < 4; ++i) {
@@ -126,37 +126,37 @@ public class SimFlashChallenge : MenuPage {
         }
 
         pObj = GameObject.Find("SimFlashChallenge/PlateTop");
-        vScale.x = pCenterX;
-        vScale.y = pCenterY - 430 - 40 + pObj.GetComponent<SpriteRenderer>().sprite.rect.height * 0.5f;
-        pObj.transform.localPosition = vScale;
+        vPos.x = pCenterX;
+        vPos.y = pCenterY - 430 - 40 + pObj.GetComponent<SpriteRenderer>().sprite.rect.height * 0.5f;
+        pObj.transform.localPosition = vPos;
         pObj = GameObject.Find("SimFlashChallenge/PlateBottom");
-        vScale.y = pCenterY + 350 - 40 + pObj.GetComponent<SpriteRenderer>().sprite.rect.height * 0.5f;
-        pObj.transform.localPosition = vScale;
+        vPos.y = pCenterY + 350 - 40 + pObj.GetComponent<SpriteRenderer>().sprite.rect.height * 0.5f;
+        pObj.transform.localPosition = vPos;
 
         pObj = GameObject.Find("SimFlashChallenge/PlateMid");
-        vScale.y = pCenterY - 387 - 40 + 369;
-        pObj.transform.localPosition = vScale;
-        vScale.x = 1;
+        vPos.y = pCenterY - 387 - 40 + 369;
+        pObj.transform.localPosition = vPos;
+        vPos.x = 1;
         // The mid plate is stretched to 738 px tall, whatever height its sprite has.
-        vScale.y = 738.0f / pObj.GetComponent<SpriteRenderer>().sprite.rect.height;
-        pObj.transform.localScale = vScale;
+        vPos.y = 738.0f / pObj.GetComponent<SpriteRenderer>().sprite.rect.height;
+        pObj.transform.localScale = vPos;
 
-        vScale.x = pCenterX;
+        vPos.x = pCenterX;
         pObj = GameObject.Find("SimFlashChallenge/Footer");
-        vScale.y = GameMaster.s_Instance.GetViewHeight() - 32;
-        pObj.transform.localPosition = vScale;
+        vPos.y = GameMaster.s_Instance.GetViewHeight() - 32;
+        pObj.transform.localPosition = vPos;
         // The footer sprite is assumed to be 32 px wide, so this scale spans the full view width.
-        vScale.x = GameMaster.s_Instance.GetViewWidth() / 32.0f;
-        vScale.y = 1;
-        pObj.transform.localScale = vScale;
+        vPos.x = GameMaster.s_Instance.GetViewWidth() / 32.0f;
+        vPos.y = 1;
+        pObj.transform.localScale = vPos;
 
         pObj = GameObject.Find("SimFlashChallenge/TimeBarEmpty");
-        vScale.x = pCenterX;
-        vScale.y = pCenterY - 410 + 16 - 40;
-        pObj.transform.localPosition = vScale;
+        vPos.x = pCenterX;
+        vPos.y = pCenterY - 410 + 16 - 40;
+        pObj.transform.localPosition = vPos;
         m_TimeBar = GameObject.Find("SimFlashChallenge/TimeBarFull");
-        vScale.y -= 4;
-        m_TimeBar.transform.localPosition = vScale;
+        vPos.y -= 4;
+        m_TimeBar.transform.localPosition = vPos;
 
         pObj = GameObject.Find("SimFlashChallenge/Icon");
         int dx = 28;
@@ -164,17 +164,17 @@ public class SimFlashChallenge : MenuPage {
         for (int p = 0; p < 22; ++p) {
             // Icons are spaced 28 px apart and centred on the screen. Icon 0 sits at centre - 294
             // and icon 21 at centre + 294.
-            vScale.x = pCenterX - (dx * 10) - (dx / 2) + (p) * dx;
-            vScale.y = pCenterY + 410 - 40;
+            vPos.x = pCenterX - (dx * 10) - (dx / 2) + (p) * dx;
+            vPos.y = pCenterY + 410 - 40;
 
             if (p != 0) {
                 // The first icon is the scene object itself and the other 21 are clones of it.
                 // SetParent with false keeps the passed position as the local position on the
                 // plate.
-                pObj = GameObject.Instantiate(pObj, vScale, Quaternion.identity);
+                pObj = GameObject.Instantiate(pObj, vPos, Quaternion.identity);
                 pObj.transform.SetParent(m_Plate.transform, false);
             } else {
-                pObj.transform.localPosition = vScale;
+                pObj.transform.localPosition = vPos;
             }
             m_aIcons[p] = pObj;
         }
@@ -258,11 +258,11 @@ public class SimFlashChallenge : MenuPage {
             m_aIcons[i].GetComponent<SpriteRenderer>().sprite = GameMaster.s_Instance.m_aGenBoxes[33];
         }
 
-        Vector3 vScale = m_AllowedArea.transform.localPosition;
-        vScale.y = pCenterY + 290 + m_AllowedArea.GetComponent<SpriteRenderer>().sprite.rect.height * 0.5f;
-        m_AllowedArea.transform.localPosition = vScale;
-        vScale.y = pCenterY - 430 + m_ProhibitedArea.GetComponent<SpriteRenderer>().sprite.rect.height * 0.5f;
-        m_ProhibitedArea.transform.localPosition = vScale;
+        Vector3 vPos = m_AllowedArea.transform.localPosition;
+        vPos.y = pCenterY + 290 + m_AllowedArea.GetComponent<SpriteRenderer>().sprite.rect.height * 0.5f;
+        m_AllowedArea.transform.localPosition = vPos;
+        vPos.y = pCenterY - 430 + m_ProhibitedArea.GetComponent<SpriteRenderer>().sprite.rect.height * 0.5f;
+        m_ProhibitedArea.transform.localPosition = vPos;
 
         m_AllowedArea.GetComponent<SpriteRenderer>().color = m_AllowedNormal;
         m_ProhibitedArea.GetComponent<SpriteRenderer>().color = m_ProhibitedNormal;

@@ -110,7 +110,7 @@ public class Tutorial : MenuPage
             m_ahSimImages[valid_sim_images[i]] = Resources.Load("Sprites/lab/sim_tutorial" + valid_sim_images[i], typeof(Sprite)) as Sprite;
         }
 
-        Vector3 vLocalScale = new Vector3();
+        Vector3 vPos = new Vector3();
 
         //Fade plate
 
@@ -118,12 +118,12 @@ public class Tutorial : MenuPage
         // Fade plate is a screen-sized dimmer placed at the view centre and drawn under the pop-up
         // at order 5000.
         m_FadePlate.transform.SetParent(m_Manager.GetMenuParent().transform, false);
-        vLocalScale.x = hWidth;
-        vLocalScale.y = hHeight;
-        m_FadePlate.transform.localPosition = vLocalScale;
-        vLocalScale.x = GameMaster.s_Instance.GetViewWidth();
-        vLocalScale.y = GameMaster.s_Instance.GetViewHeight();
-        m_FadePlate.transform.localScale = vLocalScale;
+        vPos.x = hWidth;
+        vPos.y = hHeight;
+        m_FadePlate.transform.localPosition = vPos;
+        vPos.x = GameMaster.s_Instance.GetViewWidth();
+        vPos.y = GameMaster.s_Instance.GetViewHeight();
+        m_FadePlate.transform.localScale = vPos;
         m_FadePlate.AddComponent<SpriteRenderer>();
         m_FadePlate.GetComponent<SpriteRenderer>().sprite = GameMaster.s_Instance.m_aGenBoxes[(int)GameMaster.SPRITE_BOXES.SB_WHITE_CENTRE];
         m_FadePlate.GetComponent<SpriteRenderer>().flipY = true;
@@ -148,12 +148,12 @@ public class Tutorial : MenuPage
         m_Header.GetComponent<SpriteRenderer>().flipY = true;
         m_Header.GetComponent<SpriteRenderer>().sortingOrder = 5100;
         m_Header.transform.SetParent(m_Plate.transform, false);
-        vLocalScale = m_Header.transform.localPosition;
-        vLocalScale.x = hWidth;
+        vPos = m_Header.transform.localPosition;
+        vPos.x = hWidth;
         // Header sits near the top of the plate: centre minus 416 plus 34, e.g. view height 1136
         // gives 568 - 382 = 186.
-        vLocalScale.y = hHeight - 416 + 34; 
-        m_Header.transform.localPosition = vLocalScale;
+        vPos.y = hHeight - 416 + 34; 
+        m_Header.transform.localPosition = vPos;
        
         m_PlateMid = new GameObject("PlateMid");
         m_PlateMid.AddComponent<SpriteRenderer>();
@@ -162,15 +162,15 @@ public class Tutorial : MenuPage
         m_PlateMid.GetComponent<SpriteRenderer>().sortingOrder = 5100;
         m_PlateMid.transform.SetParent(m_Plate.transform, false);
 
-        vLocalScale = m_PlateMid.transform.localPosition;
-        vLocalScale.x = hWidth;
-        vLocalScale.y = hHeight + 18;
-        m_PlateMid.transform.localPosition = vLocalScale;
-        vLocalScale.x = 1;
+        vPos = m_PlateMid.transform.localPosition;
+        vPos.x = hWidth;
+        vPos.y = hHeight + 18;
+        m_PlateMid.transform.localPosition = vPos;
+        vPos.x = 1;
         // Stretches the middle strip vertically to fill the space between header and bottom piece.
-        vLocalScale.y = 22.875f;
-        vLocalScale.z = 1;
-        m_PlateMid.transform.localScale = vLocalScale;
+        vPos.y = 22.875f;
+        vPos.z = 1;
+        m_PlateMid.transform.localScale = vPos;
 
         m_PlateBottom = new GameObject("PlateBottom");
         m_PlateBottom.AddComponent<SpriteRenderer>();
@@ -178,11 +178,11 @@ public class Tutorial : MenuPage
         m_PlateBottom.GetComponent<SpriteRenderer>().flipY = true;
         m_PlateBottom.GetComponent<SpriteRenderer>().sortingOrder = 5100;
         m_PlateBottom.transform.SetParent(m_Plate.transform, false);
-        vLocalScale = m_PlateBottom.transform.localPosition;
-        vLocalScale.x = hWidth;
+        vPos = m_PlateBottom.transform.localPosition;
+        vPos.x = hWidth;
         // Bottom piece near centre plus 416, e.g. 568 + 400 = 968 for view height 1136.
-        vLocalScale.y = hHeight + 416 - 16;
-        m_PlateBottom.transform.localPosition = vLocalScale;
+        vPos.y = hHeight + 416 - 16;
+        m_PlateBottom.transform.localPosition = vPos;
 
 
 
@@ -195,19 +195,19 @@ public class Tutorial : MenuPage
         m_Title.GetComponent<Text>().fontSize = 40;
         m_Title.GetComponent<Text>().alignment = TextAnchor.UpperCenter;
         // Pivot at the top so text grows downwards from its set position.
-        vLocalScale = m_Title.GetComponent<Text>().rectTransform.pivot;
-        vLocalScale.y = 1;
-        m_Title.GetComponent<Text>().rectTransform.pivot = vLocalScale;
+        vPos = m_Title.GetComponent<Text>().rectTransform.pivot;
+        vPos.y = 1;
+        m_Title.GetComponent<Text>().rectTransform.pivot = vPos;
         m_Title.transform.SetParent(m_Plate.transform, false);
-        vLocalScale = m_Title.transform.localPosition;
-        vLocalScale.x = hWidth;
-        vLocalScale.y = hHeight - 416 + 10;
-        m_Title.transform.localPosition = vLocalScale;
-        vLocalScale.x = 1;
+        vPos = m_Title.transform.localPosition;
+        vPos.x = hWidth;
+        vPos.y = hHeight - 416 + 10;
+        m_Title.transform.localPosition = vPos;
+        vPos.x = 1;
         // Negative y scale flips the text upright, matching the flipY used on the sprites.
-        vLocalScale.y = -1;
-        vLocalScale.z = 1;
-        m_Title.transform.localScale = vLocalScale;
+        vPos.y = -1;
+        vPos.z = 1;
+        m_Title.transform.localScale = vPos;
 
         //Image
 
@@ -216,11 +216,11 @@ public class Tutorial : MenuPage
         m_Image.GetComponent<SpriteRenderer>().flipY = true;
         m_Image.GetComponent<SpriteRenderer>().sortingOrder = 5150;
         m_Image.transform.SetParent(m_Plate.transform, false);
-        vLocalScale = m_Image.transform.localPosition;
-        vLocalScale.x = hWidth;
+        vPos = m_Image.transform.localPosition;
+        vPos.x = hWidth;
         // Image sits 214 below the plate top, leaving room for the header and title.
-        vLocalScale.y = hHeight - 416 + 68 + 24 + 122;
-        m_Image.transform.localPosition = vLocalScale;
+        vPos.y = hHeight - 416 + 68 + 24 + 122;
+        m_Image.transform.localPosition = vPos;
 
         //Message
 
@@ -233,21 +233,21 @@ public class Tutorial : MenuPage
         m_Message.GetComponent<Text>().supportRichText = true;
         m_Message.GetComponent<Text>().color = new Color(0,0,0,1);
         m_Message.GetComponent<Text>().alignment = TextAnchor.UpperCenter;
-        vLocalScale = m_Message.GetComponent<Text>().rectTransform.pivot;
-        vLocalScale.y = 1;
-        m_Message.GetComponent<Text>().rectTransform.pivot = vLocalScale;
+        vPos = m_Message.GetComponent<Text>().rectTransform.pivot;
+        vPos.y = 1;
+        m_Message.GetComponent<Text>().rectTransform.pivot = vPos;
         // Fixed 480 wide so long messages wrap; vertical overflow lets them run on.
         m_Message.GetComponent<Text>().rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, 480);
         m_Message.transform.SetParent(m_Plate.transform, false);
-        vLocalScale = m_Message.transform.localPosition;
-        vLocalScale.x = hWidth;
+        vPos = m_Message.transform.localPosition;
+        vPos.x = hWidth;
         // Message starts 346 below the plate top, under the image.
-        vLocalScale.y = hHeight - 416 + 68 + 24 + 244 + 10;
-        m_Message.transform.localPosition = vLocalScale;
-        vLocalScale.x = 1;
-        vLocalScale.y = -1;
-        vLocalScale.z = 1;
-        m_Message.transform.localScale = vLocalScale;
+        vPos.y = hHeight - 416 + 68 + 24 + 244 + 10;
+        m_Message.transform.localPosition = vPos;
+        vPos.x = 1;
+        vPos.y = -1;
+        vPos.z = 1;
+        m_Message.transform.localScale = vPos;
 
         //Continue Button.
 
